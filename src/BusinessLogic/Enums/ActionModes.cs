@@ -1,0 +1,13 @@
+namespace Blackboard_Calculator_WP7.BusinessLogic
+{
+	using System.Windows;
+	using System.Windows.Controls;
+
+	public enum ActionModes 
+	{
+		InsertElement,
+		AddReference,
+		InsertOperation,
+		InsertUnit
+	}
+}

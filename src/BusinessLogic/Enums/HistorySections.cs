@@ -1,0 +1,13 @@
+namespace Blackboard_Calculator_WP7
+{
+	using System.Windows;
+	using System.Windows.Controls;
+
+	public enum HistorySections
+	{
+		History = 0,
+		Favourites = 1,
+		Templates = 2
+	}
+
+}

@@ -1,0 +1,34 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Linq.Expressions;
+using System.Windows;
+using System.IO.IsolatedStorage;
+using Blackboard_Calculator_WP7.BusinessLogic;
+using Blackboard_Calculator_WP7.Units;
+using Blackboard_Calculator_WP7.Operations;
+
+namespace Blackboard_Calculator_WP7.Operations
+    {
+    public class Power : Operation
+        {
+        public Power()
+            :
+            base("Power", "pow", "pow", 2, 2, OperationLayouts.BeforeArguments)
+            {
+            Arguments.Add(new OperationArgument("Base", null, null));
+            Arguments.Add(new OperationArgument("Power", null, ExpressionUnitGroup.Items["NoUnitGroup"]));
+            ExcelEquivalent = "POWER";
+            IsTrial = false;
+            }
+
+        public override object Perform(List<double> argumentValues)
+            {
+            if (argumentValues.Count < MinNumberOfArguments || argumentValues.Count > MaxNumberOfArguments)
+                return Settings.ErrorResult;
+
+            return Math.Pow(argumentValues[0], argumentValues[1]);
+            }
+
+        }
+    }

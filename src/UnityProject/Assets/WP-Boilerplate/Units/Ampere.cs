@@ -1,0 +1,10 @@
+namespace Blackboard_Calculator_WP7.Units
+{
+    public class Ampere : ExpressionUnit{
+        public Ampere()
+            : base("Ampere", "A", 1m)
+        {
+            IsTrial = false;
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using System;
+using System.Collections.Generic;
+
+namespace Blackboard_Calculator_WP7.Units
+{
+    public class CentimeterPerSecond : ExpressionUnit{
+        public CentimeterPerSecond()
+            : base("CentimeterPerSecond", "cm/s", 0.01m)
+        {
+            List<string> by = new List<String>() { "Centimeter" };
+            List<string> violate = new List<String>() { "Second" };
+            Structure = new ExpressionUnitStructure(by, violate);
+            IsTrial = false;
+        }
+    }
+}

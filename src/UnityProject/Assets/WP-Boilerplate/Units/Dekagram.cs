@@ -1,0 +1,10 @@
+namespace Blackboard_Calculator_WP7.Units
+{
+    public class Dekagram : ExpressionUnit{
+        public Dekagram()
+            : base("Dekagram", "dam", 0.01m)
+        {
+            IsTrial = false;
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using System;
+using System.Collections.Generic;
+
+namespace Blackboard_Calculator_WP7.Units
+{
+    public class Hertz : ExpressionUnit{
+        public Hertz()
+            : base("Hertz" , "Hz", 1m)
+        {
+            List<String> violate = new List<string>();
+            violate.Add("Second");
+            Structure = new ExpressionUnitStructure(null, violate);
+            IsTrial = false;
+        }
+    }
+}

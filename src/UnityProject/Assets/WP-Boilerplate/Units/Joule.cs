@@ -1,0 +1,21 @@
+using System;
+using System.Collections.Generic;
+
+namespace Blackboard_Calculator_WP7.Units
+{
+    public class Joule : ExpressionUnit{
+        public Joule()
+            : base("Joule", "J", 1m)
+        {
+            List<string> by = new List<String>()
+            {
+                "Meter",
+                "Meter",
+                "Kilogram"
+            };
+            List<string> violate = new List<String>() { "Second", "Second" };
+            Structure = new ExpressionUnitStructure(by, violate);
+            IsTrial = false;
+        }
+    }
+}

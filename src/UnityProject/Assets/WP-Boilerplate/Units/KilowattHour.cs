@@ -1,0 +1,10 @@
+namespace Blackboard_Calculator_WP7.Units
+{
+    public class KilowattHour : ExpressionUnit{
+        public KilowattHour()
+            : base("KilowattHour", "kWh", 3600000m)
+        {
+            IsTrial = false;
+        }
+    }
+}

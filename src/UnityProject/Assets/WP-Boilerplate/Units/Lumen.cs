@@ -1,0 +1,10 @@
+namespace Blackboard_Calculator_WP7.Units
+{
+    public class Lumen : ExpressionUnit{
+        public Lumen()
+            : base("Lumen" , "lm", 1m)
+        {
+            IsTrial = false;
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using System;
+using System.Collections.Generic;
+
+namespace Blackboard_Calculator_WP7.Units
+{
+    public class MilePerHour : ExpressionUnit{
+        public MilePerHour()
+            : base("MilePerHour", "mph", 0.44704m)
+        {
+            List<string> by = new List<String>() { "Mile" };
+            List<string> violate = new List<String>() { "Hour" };
+            Structure = new ExpressionUnitStructure(by, violate);
+            IsTrial = false;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Blackboard_Calculator_WP7.Units
+{
+    public class Mole : ExpressionUnit{
+        public Mole()
+            : base("Mole" , "mol", 1m)
+        {
+            IsTrial = false;
+        }
+    }
+}

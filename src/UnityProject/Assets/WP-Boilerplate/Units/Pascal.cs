@@ -1,0 +1,16 @@
+using System;
+using System.Collections.Generic;
+
+namespace Blackboard_Calculator_WP7.Units
+{
+    public class Pascal : ExpressionUnit{
+        public Pascal()
+            : base("Pascal", "PA", 1m)
+        {
+            List<string> by = new List<String>() { "Kilogram" };
+            List<string> violate = new List<String>() { "Second", "Second", "Meter" };
+            Structure = new ExpressionUnitStructure(by, violate);
+            IsTrial = false;
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using System;
+using System.Collections.Generic;
+
+namespace Blackboard_Calculator_WP7.Units
+{
+    public class SquareMile : ExpressionUnit{
+        public SquareMile()
+            : base("SquareMile", "mi²", 2589846m)
+        {
+            Structure = new ExpressionUnitStructure(new List<String>() { "Mile", "Mile" }, null);
+            IsTrial = false;
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using System;
+using System.Collections.Generic;
+
+namespace Blackboard_Calculator_WP7.Units
+{
+    public class Watt : ExpressionUnit{
+        public Watt()
+            : base("Watt", "W", 1m)
+        {
+            List<string> by = new List<String>() { "Meter", "Meter", "Kilogram" };
+            List<string> violate = new List<String>() { "Second", "Second", "Second" };
+            Structure = new ExpressionUnitStructure(by, violate);
+            IsTrial = false;
+        }
+    }
+}

@@ -1,0 +1,38 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Linq.Expressions;
+using System.Windows;
+using System.IO.IsolatedStorage;
+using Blackboard_Calculator_WP7.BusinessLogic;
+using Blackboard_Calculator_WP7.Units;
+
+namespace Blackboard_Calculator_WP7.Operations
+    {
+    public class Maximum : Operation
+        {
+        public Maximum()
+            :
+            base("Maximum", "Max", "Max", 1, int.MaxValue, OperationLayouts.BeforeArguments)
+            {
+            ExcelEquivalent = "MAX";
+            }
+
+        public override object Perform(List<double> argumentValues)
+            {
+            if (argumentValues.Count < MinNumberOfArguments || argumentValues.Count > MaxNumberOfArguments)
+                return Settings.ErrorResult;
+
+            double result = argumentValues[0];
+
+
+            foreach (var item in argumentValues)
+                {
+                result = Math.Max(result, item);
+                }
+
+            return result;
+            }
+
+        }
+    }

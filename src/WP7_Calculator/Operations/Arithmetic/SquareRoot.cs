@@ -1,0 +1,30 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Linq.Expressions;
+using System.Windows;
+using System.IO.IsolatedStorage;
+using Blackboard_Calculator_WP7.BusinessLogic;
+using Blackboard_Calculator_WP7.Units;
+
+namespace Blackboard_Calculator_WP7.Operations
+    {
+    public class SquareRoot : Operation
+        {
+
+        public SquareRoot()
+            :
+            base("SquareRoot", "√", "√", 1, 1, OperationLayouts.BeforeArguments)
+            {
+            ExcelEquivalent = "SQRT";
+            }
+
+        public override object Perform(List<double> argumentValues)
+            {
+            if (argumentValues.Count < MinNumberOfArguments || argumentValues.Count > MaxNumberOfArguments)
+                return Settings.ErrorResult;
+
+            return Math.Sqrt(argumentValues[0]);
+            }
+        }
+    }

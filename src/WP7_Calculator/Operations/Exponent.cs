@@ -1,0 +1,32 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Linq.Expressions;
+using System.Windows;
+using System.IO.IsolatedStorage;
+using Blackboard_Calculator_WP7.BusinessLogic;
+using Blackboard_Calculator_WP7.Units;
+
+namespace Blackboard_Calculator_WP7.Operations
+    {
+    public class Exponent : Operation
+        {
+        public Exponent()
+            :
+            base("Exponent", "e˟", "e˟", 1, 1, OperationLayouts.BeforeArguments)
+            {
+            Arguments.Add(new OperationArgument(null, null, ExpressionUnitGroup.Items["NoUnitGroup"]));
+            ExcelEquivalent = "EXP";
+            IsTrial = false; 
+            }
+
+        public override object Perform(List<double> argumentValues)
+            {
+            if (argumentValues.Count < MinNumberOfArguments || argumentValues.Count > MaxNumberOfArguments)
+                return Settings.ErrorResult;
+
+            return Math.Exp(argumentValues[0]);
+            }
+
+        }
+    }
