@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Ink;
 using System.Windows.Media.Animation;
 using System.Windows.Threading;
 using Blackboard_Calculator_WP7.BusinessLogic;

@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using Blackboard_Calculator_WP7.BusinessLogic;
-using Blackboard_Calculator_WP7.Entities;
 using Settings = Blackboard_Calculator_WP7.BusinessLogic.Settings;
-using Blackboard_Calculator_WP7.Parser;
 
 namespace Blackboard_Calculator_WP7.Units
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
-using System.Windows.Ink;
 using System.Windows.Media.Animation;
 using Blackboard_Calculator_WP7.Units;
 using Blackboard_Calculator_WP7.BusinessLogic;

@@ -62,12 +62,14 @@ namespace Blackboard_Calculator_WP7.BusinessLogic
         public void ClearOldHistory(DateTime dateAfterToClear)
         {
             List<string> keysToRemove = new List<string>();
-            foreach (string key in Container.Keys)
+            foreach (string key in Container.Keys.ToList())
             {
                 Board board = Board.Deserialize(Container[key]);
                 board.DeleteElements(board.Elements.Values.Where(item => item.Timestamp <= dateAfterToClear).Select(item => item.Id).ToList());
                 if (board.Elements.Count == 0)
                     keysToRemove.Add(key);
+                else
+                    Container[key] = board.Serialize();
             }
             foreach (string key in keysToRemove)
                 Container.Remove(key);

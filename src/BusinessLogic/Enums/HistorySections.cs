@@ -5,7 +5,7 @@ namespace Blackboard_Calculator_WP7
 
 	public enum HistorySections
 	{
-		History = 0,
+		All = 0,
 		Favourites = 1,
 		Templates = 2
 	}
