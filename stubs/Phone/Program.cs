@@ -31,25 +31,15 @@ namespace Phone
         {
             Console.OutputEncoding = new UTF8Encoding(false);
             Console.InputEncoding = new UTF8Encoding(false);
-            OutsideServices.Start();
-            OutsideServices.HoldReplies = true;
             try
             {
-                app = new Blackboard_Calculator_WP7.App();
-                PhoneApplicationService.Current.RaiseLaunching();
-                Frame.Navigate(new Uri("/Views/MainPage.xaml", UriKind.Relative));
-                Pump();
+                Start();
                 string line;
                 while ((line = Console.ReadLine()) != null)
                 {
                     line = line.Trim();
                     if (line.Length == 0 || line.StartsWith("#")) continue;
-                    Console.WriteLine("> " + line);
-                    bool closing;
-                    try { closing = Run(line); Pump(); }
-                    catch (CommandException e) { closing = false; Console.WriteLine("[Phone] " + e.Message); }
-                    catch (Exception e) when (!(e is PhoneException)) { closing = false; Crash(e); }
-                    if (closing) break;
+                    if (Play(line)) break;
                 }
                 PhoneApplicationService.Current.RaiseClosing();
                 Pump();
@@ -63,6 +53,26 @@ namespace Phone
                 return 1;
             }
             finally { OutsideServices.Stop(); }
+        }
+
+        // Starts the services and the app, and shows MainPage (the tests start the phone this way too).
+        public static void Start()
+        {
+            OutsideServices.Start();
+            OutsideServices.HoldReplies = true;
+            app = new Blackboard_Calculator_WP7.App();
+            PhoneApplicationService.Current.RaiseLaunching();
+            Frame.Navigate(new Uri("/Views/MainPage.xaml", UriKind.Relative));
+            Pump();
+        }
+
+        // Plays one command; answers whether the app is closing (the tests play commands this way too).
+        public static bool Play(string line)
+        {
+            Console.WriteLine("> " + line);
+            try { bool closing = Run(line); Pump(); return closing; }
+            catch (CommandException e) { Console.WriteLine("[Phone] " + e.Message); return false; }
+            catch (Exception e) when (!(e is PhoneException)) { Crash(e); return false; }
         }
 
         // An exception the app's code let through: the app's UnhandledException gets it; if unhandled, the app is gone.
