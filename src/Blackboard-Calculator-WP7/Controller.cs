@@ -1055,6 +1055,10 @@ namespace Blackboard_Calculator_WP7
 
         public static void DeleteElementFromHistory(ListBoxHistoryItem item)
         {
+            if (item.IsTemplate)
+            {
+                return;
+            }
             if (!item.IsFromCurrentBoard)
             {
                 Board board = Board.Deserialize(Settings.History.Container[item.BoardId]);

@@ -109,7 +109,10 @@ namespace Phone
                     break;
                 case "tap": Gesture(Arg(1), "Tap"); break;
                 case "doubletap": Gesture(Arg(1), "DoubleTap"); break;
-                case "hold": Gesture(Arg(1), "Hold"); break;
+                case "hold":
+                    Gesture(Arg(1), "Hold");
+                    if (Find<UIElement>(Arg(1)) is ButtonBase held && held.IsEnabled) held.PerformClick(); // the finger lifts: a held button clicks (Silverlight's Click on release)
+                    break;
                 case "drag":
                     var dragged = Find<UIElement>(Arg(1));
                     Point from = Host.CenterOf(dragged), to = new Point(from.X + Num(2), from.Y + Num(3));

@@ -183,6 +183,8 @@ namespace Microsoft.Phone.Controls
 
         public static void SetGestureListener(DependencyObject obj, GestureListener value) => obj.SetValue(GestureListenerProperty, value);
 
+        static List<UIElement> dragChain;
+
         public static bool Raise(UIElement target, string gesture, GestureEventArgs args)
         {
             if (args.OriginalSource == null) args.OriginalSource = target;
@@ -204,7 +206,12 @@ namespace Microsoft.Phone.Controls
             }
             if (gesture == "Tap" || gesture == "DoubleTap" || gesture == "Hold")
                 Host.Bubble(target, e => e.RaiseGesture(gesture, routed));
-            for (var e = target; e != null; e = e.VParent)
+            var chain = new List<UIElement>();
+            for (var e = target; e != null; e = e.VParent) chain.Add(e);
+            // As in the toolkit, the elements under the finger when a drag starts get its deltas and completion, even if redrawn meanwhile
+            if (gesture == "DragStarted") dragChain = chain;
+            else if (gesture.StartsWith("Drag") && dragChain != null && dragChain[0] == target) chain = dragChain;
+            foreach (var e in chain)
             {
                 var l = (GestureListener)e.GetValue(GestureListenerProperty);
                 if (l == null) continue;
