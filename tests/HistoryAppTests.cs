@@ -57,6 +57,9 @@ namespace Blackboard_Calculator.Tests
             Assert.Equal("Circle area", Controller.Board.SelectedElements.Single().Name);
             Play("press Ref", "select ListBoxHistoryItems 0", "select ScrollerItemsListBox 0"); // a template's Delete
             Assert.Contains("\"Circle area\"", Screen());
+            System.Threading.Thread.Sleep(1100); // timestamps are stored to the second: (8) comes first in the history
+            Play("press Clear", "tap board 40 60", "press 8", "press Clear", "tap board 40 60", "press Ref", "select ListBoxHistoryCategories 0", "tap imgInsert");
+            Assert.Equal("8", Controller.Board.SelectedElements.Single().Content); // a copy from a stored board
         }
 
         [Fact]
@@ -75,6 +78,24 @@ namespace Blackboard_Calculator.Tests
                 Assert.Contains(">Total<", sheet);
                 Assert.Contains(">SUM(12,7)<", sheet);
                 Assert.Contains(">19<", sheet);
+            }
+        }
+
+        [Fact]
+        public void ExportOfAGridCarriesItsCellsAndTheColumnsResultFormula()
+        {
+            LicenseInformation.SetIsTrialForTests(false);
+            Play("tap board 40 60", "press 5", "press ButtonEnter", "press 7", "press ButtonEnter", "press 9", "press Ref", "select ListBoxHistoryCategories 0", "select ListBoxHistoryItems 0");
+            string output = Play("select ScrollerItemsListBox 1", "wait");
+            string url = output.Split('\n').Select(l => l.Trim()).Single(l => l.StartsWith("[Task] Web browser: ")).Substring(20);
+            using (var zip = new ZipArchive(new MemoryStream(new WebClient().DownloadData(url))))
+            using (var reader = new StreamReader(zip.GetEntry("xl/worksheets/sheet1.xml").Open()))
+            {
+                string sheet = reader.ReadToEnd();
+                Assert.Contains(">5<", sheet);
+                Assert.Contains(">9<", sheet);
+                Assert.Contains("<f>SUM(B2:B4)</f>", sheet);
+                Assert.Contains(">21<", sheet);
             }
         }
 
