@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO.IsolatedStorage;
 using System.Linq;
 using System.Windows;
@@ -16,28 +15,6 @@ namespace Blackboard_Calculator.Tests
     public class BoardTests
     {
         public BoardTests() { Reset(); }
-
-        // The texts of the scroller's items as the screen shows them, in order ("" for the ".." icon item)
-        static List<string> ScrollerItems()
-        {
-            var items = new List<string>();
-            var lines = Screen().Split('\n').SkipWhile(l => !l.Contains("ListBox ScrollerItemsListBox")).Skip(1)
-                .TakeWhile(l => !l.Trim().StartsWith("KeyboardControl"));
-            foreach (var line in lines.Select(l => l.Trim()))
-            {
-                if (line.StartsWith("ListBoxItem ")) items.Add("");
-                else if (line.StartsWith("TextBlock \"") && items.Count > 0 && items[items.Count - 1] == "") items[items.Count - 1] = line.Substring(11).TrimEnd('"');
-            }
-            return items;
-        }
-
-        // Chooses the scroller item showing this text
-        static string Choose(string text)
-        {
-            int index = ScrollerItems().IndexOf(text);
-            Assert.True(index >= 0, "no scroller item " + text + " in " + string.Join(", ", ScrollerItems()));
-            return Play("select ScrollerItemsListBox " + index);
-        }
 
         // What the screen shows of the board
         static string Drawn() => string.Join("\n", Screen().Split('\n').SkipWhile(l => !l.Contains("Canvas Board")).TakeWhile(l => !l.Contains("ScrollerControl")));
@@ -66,7 +43,7 @@ namespace Blackboard_Calculator.Tests
             Assert.Equal(used, OperationGroup.Items["Statistics"].LastUsageTime);
             Shows("= 9");
             Play("tap board 300 600", "tap board 40 400", "press f(x)");
-            Assert.Equal(AppResources.Statistics, ScrollerItems()[1]);
+            Assert.Equal(AppResources.Statistics, ScrollerItems().Select(i => i.Name).ToList()[1]);
         }
 
         [Fact]
@@ -123,11 +100,11 @@ namespace Blackboard_Calculator.Tests
         {
             Play("tap board 40 60", "press 3", "press f(x)");
             var top = new[] { "constants", AppResources.Algebra, AppResources.Geometry, AppResources.Trigonometry, AppResources.Statistics };
-            Assert.Equal(top.OrderBy(s => s), ScrollerItems().OrderBy(s => s));
+            Assert.Equal(top.OrderBy(s => s), ScrollerItems().Select(i => i.Name).ToList().OrderBy(s => s));
             Choose(AppResources.Geometry);
-            Assert.Equal(new[] { "", AppResources.Area, AppResources.Perimeter, AppResources.SurfaceArea, AppResources.Volume }, ScrollerItems().OrderBy(s => s));
+            Assert.Equal(new[] { "", AppResources.Area, AppResources.Perimeter, AppResources.SurfaceArea, AppResources.Volume }, ScrollerItems().Select(i => i.Name).ToList().OrderBy(s => s));
             Choose("");
-            Assert.Equal(top.OrderBy(s => s), ScrollerItems().OrderBy(s => s));
+            Assert.Equal(top.OrderBy(s => s), ScrollerItems().Select(i => i.Name).ToList().OrderBy(s => s));
 
             Choose(AppResources.Geometry);
             Choose(AppResources.Area);
@@ -163,9 +140,9 @@ namespace Blackboard_Calculator.Tests
             Play("tap board 40 60", "press 5", "press ButtonEnter", "press 7");
             Shows("= 12");
             Play("tap " + Top.ColumnElements[0], "press f(x)");
-            Assert.Equal(new[] { "constants", AppResources.Algebra, AppResources.Statistics }.OrderBy(s => s), ScrollerItems().OrderBy(s => s));
+            Assert.Equal(new[] { "constants", AppResources.Algebra, AppResources.Statistics }.OrderBy(s => s), ScrollerItems().Select(i => i.Name).ToList().OrderBy(s => s));
             Choose(AppResources.Algebra);
-            Assert.Equal(new[] { "", "Mul", "Sub", "Sum" }, ScrollerItems().OrderBy(s => s));
+            Assert.Equal(new[] { "", "Mul", "Sub", "Sum" }, ScrollerItems().Select(i => i.Name).ToList().OrderBy(s => s));
             Choose("Mul");
             Shows("(Mul)");
             Play("tap board 300 600");

@@ -20,11 +20,6 @@ namespace Blackboard_Calculator.Tests
     {
         public HistoryAppTests() { Reset(); }
 
-        // A message box's text as the phone prints it
-        static string Box(string text) => "[MessageBox] " + text.Replace("\r", "").Replace("\n", " ");
-
-        static string Paid => Box(AppResources.PaidOption);
-
         [Fact]
         public void HistoryPanelInsertsItemsOfTheBoardFreeAndAsksToBuyOthers()
         {

@@ -1,10 +1,13 @@
 // Test helper: the phone (stubs/Phone) started once for the whole run, as the app and Controller are one per process;
 // each test begins from an empty board on MainPage with a trial licence, and plays the user's commands.
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Blackboard_Calculator_WP7;
 using Blackboard_Calculator_WP7.BusinessLogic;
+using Blackboard_Calculator_WP7.TextResources;
 using Microsoft.Phone.Marketplace;
 using Microsoft.Phone.Net.NetworkInformation;
 using Xunit;
@@ -55,6 +58,21 @@ namespace Blackboard_Calculator.Tests
         }
 
         public static string Screen() => Play("screen");
+
+        // A message box's text as the phone prints it, and the purchase prompt
+        public static string Box(string text) => "[MessageBox] " + text.Replace("\r", "").Replace("\n", " ");
+        public static string Paid => Box(AppResources.PaidOption);
+
+        // The scroller's items, and choosing the one showing this name (the list's order follows the last usage)
+        public static List<ListBoxScrollerItem> ScrollerItems() =>
+            ((IEnumerable)System.Windows.Host.Walk(Controller.BoardPage).OfType<System.Windows.Controls.ListBox>().First(l => l.Name == "ScrollerItemsListBox").ItemsSource).Cast<ListBoxScrollerItem>().ToList();
+
+        public static string Choose(string name)
+        {
+            int index = ScrollerItems().FindIndex(item => item.Name == name);
+            Assert.True(index >= 0, "'" + name + "' is not in the scroller");
+            return Play("select ScrollerItemsListBox " + index);
+        }
 
         // The board element showing this content, or its id
         public static Element Element(string content) => Controller.Board.Elements.Values.First(e => e.Content == content);

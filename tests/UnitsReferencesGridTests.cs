@@ -1,4 +1,3 @@
-using System.Collections;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -15,19 +14,6 @@ namespace Blackboard_Calculator.Tests
     public class UnitsReferencesGridTests
     {
         public UnitsReferencesGridTests() { Reset(); }
-
-        static string Paid => "[MessageBox] " + AppResources.PaidOption.Replace("\r", "").Replace("\n", " ");
-
-        // Selects the scroller item showing this name (the list's order follows the last usage, so it is looked up)
-        static string Choose(string name)
-        {
-            int index = ScrollerItems().FindIndex(item => item.Name == name);
-            Assert.True(index >= 0, "'" + name + "' is not in the scroller");
-            return Play("select ScrollerItemsListBox " + index);
-        }
-
-        static System.Collections.Generic.List<ListBoxScrollerItem> ScrollerItems() =>
-            ((IEnumerable)Host.Walk(Controller.BoardPage).OfType<ListBox>().First(l => l.Name == "ScrollerItemsListBox").ItemsSource).Cast<ListBoxScrollerItem>().ToList();
 
         // The name of a grid's cell as drawn (row and column 0 hold the names; the last ones are the input row and column)
         static string GridCell(Element grid, int row, int column) =>
