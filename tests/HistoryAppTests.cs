@@ -42,15 +42,19 @@ namespace Blackboard_Calculator.Tests
         public void HistoryOptionsBehindTheGateMarkFavouritesDeleteAndInsertTemplates()
         {
             LicenseInformation.SetIsTrialForTests(false);
-            Play("tap board 40 60", "press 5", "press Clear", "tap board 40 60", "press Ref", "select ListBoxHistoryCategories 0", "select ListBoxHistoryItems 0", "select ScrollerItemsListBox 0");
+            Play("tap board 40 60", "press 5", "press Clear", "tap board 40 60", "press Ref", "select ListBoxHistoryCategories 0", "select ListBoxHistoryItems 0");
+            Assert.Contains("Image \"../Images/ExportToExcel.png\"", Screen());
+            Choose("AddAsFavourite");
             Play("press Ref", "select ListBoxHistoryCategories 1");
             Assert.Contains("\"(5)\"", Screen());
-            Play("select ListBoxHistoryItems 0", "select ScrollerItemsListBox 1");
+            Play("select ListBoxHistoryItems 0");
+            Choose("Delete");
             Play("press Ref", "select ListBoxHistoryCategories 0");
             Assert.DoesNotContain("\"(5)\"", Screen());
             Play("select ListBoxHistoryCategories 2", "tap imgInsert");
             Assert.Equal("Circle area", Controller.Board.SelectedElements.Single().Name);
-            Play("press Ref", "select ListBoxHistoryItems 0", "select ScrollerItemsListBox 0"); // a template's Delete
+            Play("press Ref", "select ListBoxHistoryItems 0");
+            Choose("Delete"); // a template's Delete
             Assert.Contains("\"Circle area\"", Screen());
             System.Threading.Thread.Sleep(1100); // timestamps are stored to the second: (8) comes first in the history
             Play("press Clear", "tap board 40 60", "press 8", "press Clear", "tap board 40 60", "press Ref", "select ListBoxHistoryCategories 0", "tap imgInsert");

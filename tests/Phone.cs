@@ -63,13 +63,13 @@ namespace Blackboard_Calculator.Tests
         public static string Box(string text) => "[MessageBox] " + text.Replace("\r", "").Replace("\n", " ");
         public static string Paid => Box(AppResources.PaidOption);
 
-        // The scroller's items, and choosing the one showing this name (the list's order follows the last usage)
+        // The scroller's items, and choosing the one showing this name or icon (the list's order follows the last usage)
         public static List<ListBoxScrollerItem> ScrollerItems() =>
             ((IEnumerable)System.Windows.Host.Walk(Controller.BoardPage).OfType<System.Windows.Controls.ListBox>().First(l => l.Name == "ScrollerItemsListBox").ItemsSource).Cast<ListBoxScrollerItem>().ToList();
 
         public static string Choose(string name)
         {
-            int index = ScrollerItems().FindIndex(item => item.Name == name);
+            int index = ScrollerItems().FindIndex(item => item.Name == name || (item.IconSource as System.Windows.Media.Imaging.BitmapImage)?.UriSource.OriginalString == "../Images/" + name + ".png");
             Assert.True(index >= 0, "'" + name + "' is not in the scroller");
             return Play("select ScrollerItemsListBox " + index);
         }

@@ -107,7 +107,7 @@ namespace Phone
                     var hit = VisualTreeHelper.FindElementsInHostCoordinates(at, board).FirstOrDefault() ?? board;
                     GestureService.Raise(hit, "Tap", new GestureEventArgs(at));
                     break;
-                case "tap": Gesture(Arg(1), "Tap"); break;
+                case "tap": Gesture(Arg(1), "Tap", a.Length > 2 ? (int)Num(2) : 0); break;
                 case "doubletap": Gesture(Arg(1), "DoubleTap"); break;
                 case "hold":
                     Gesture(Arg(1), "Hold");
@@ -158,7 +158,7 @@ namespace Phone
             return false;
         }
 
-        // Lets the services answer and runs the completions (services, SkyDrive) as they come, until none came for a while or the time is up.
+        // Lets the services answer and runs their completions as they come, until none came for a while or the time is up.
         static void Wait(TimeSpan limit)
         {
             OutsideServices.HoldReplies = false;
@@ -174,21 +174,21 @@ namespace Phone
             OutsideServices.HoldReplies = true;
         }
 
-        static void Gesture(string name, string gesture)
+        static void Gesture(string name, string gesture, int index = 0)
         {
-            var target = Find<UIElement>(name);
+            var target = Find<UIElement>(name, index);
             GestureService.Raise(target, gesture, new GestureEventArgs(Host.CenterOf(target)));
         }
 
         static IEnumerable<UIElement> All() => Host.Walk(Page);
         static IEnumerable<UIElement> Shown() => Host.Walk(Page).Where(Host.IsShown);
 
-        // By x:Name or Name on the current page (shown ones first), then in any case.
-        static T Find<T>(string name) where T : UIElement
+        // By x:Name or Name on the current page (shown ones first; the index-th of them), then in any case.
+        static T Find<T>(string name, int index = 0) where T : UIElement
         {
             var named = All().OfType<T>().Where(e => (e as FrameworkElement)?.Name == name).ToList();
             if (named.Count == 0) named = All().OfType<T>().Where(e => string.Equals((e as FrameworkElement)?.Name, name, StringComparison.OrdinalIgnoreCase)).ToList();
-            return named.OrderBy(e => Host.IsShown(e) ? 0 : 1).FirstOrDefault() ?? throw new CommandException("no " + typeof(T).Name + " '" + name + "' on the page");
+            return named.OrderBy(e => Host.IsShown(e) ? 0 : 1).ElementAtOrDefault(index) ?? throw new CommandException("no " + typeof(T).Name + " '" + name + "' on the page");
         }
 
         static string ContentText(UIElement e) =>

@@ -1,4 +1,7 @@
+using System;
 using System.Windows;
+using System.Windows.Media;
+using System.Windows.Media.Imaging;
 
 namespace Blackboard_Calculator_WP7.BusinessLogic
 {
@@ -36,6 +39,26 @@ namespace Blackboard_Calculator_WP7.BusinessLogic
         /// Shows an icon instead of the name
         /// </summary>
         public bool IsIcon { get; set; }
+
+        /// <summary>
+        /// The icon of an icon item, named by what it is: the option, the parent group (ToGoBack) or the unit's delete (ToDelete)
+        /// </summary>
+        public ImageSource IconSource
+        {
+            get
+            {
+                if (!IsIcon)
+                {
+                    return null;
+                }
+
+                var settings = Data as OperationUnitItemSettings;
+                string icon = Type == ScrollerItemTypes.ElementOption ? ((AvailableElementOptions)Convert.ToInt32(Id)).ToString()
+                    : settings != null && settings.ToDelete ? "RemoveUnit" : "GoBack";
+
+                return new BitmapImage(new Uri("../Images/" + icon + ".png", UriKind.Relative));
+            }
+        }
 
         public ScrollerItemTypes Type { get; set; }
 
