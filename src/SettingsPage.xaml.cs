@@ -83,6 +83,8 @@ namespace Blackboard_Calculator_WP7
                 }
                 catch
                 {
+                    HideProgressBar();
+                    ErrorManager.HandleServiceError();
                 }
             }
 
@@ -119,6 +121,8 @@ namespace Blackboard_Calculator_WP7
                 }
                 catch
                 {
+                    HideProgressBar();
+                    ErrorManager.HandleServiceError();
                 }
             }
 
@@ -204,6 +208,7 @@ namespace Blackboard_Calculator_WP7
             {
                 StreamReader reader = new StreamReader(args.Result);
                 string s = reader.ReadToEnd();
+                reader.Close();
 
                 Controller.Board = Board.Restore(s);
                 Controller.DrawBoard();

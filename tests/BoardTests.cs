@@ -132,6 +132,15 @@ namespace Blackboard_Calculator.Tests
             Choose("pow");
             Play("press 3");
             Shows("= 8");
+
+            string[] functions = { "sinh", "cosh", "tanh" }, results = { "= 1.18", "= 1.54", "= 0.76" }; // of 1, not of 1°
+            for (int i = 0; i < functions.Length; i++)
+            {
+                Play("tap board 300 700", "tap board 40 " + (200 + 100 * i), "press 1", "press f(x)");
+                Choose(AppResources.Trigonometry);
+                Choose(functions[i]);
+                Shows(results[i]);
+            }
         }
 
         [Fact]

@@ -35,7 +35,7 @@ namespace Blackboard_Calculator.Tests
                 Play("back");
             Settings.Reset();
             Controller.ClearBoard();
-            Play_(Controller.OnBoardChanged);
+            Play_(Controller.DrawBoard);
         }
 
         // Plays the commands and answers what the phone printed; a command the phone could not play fails the test.

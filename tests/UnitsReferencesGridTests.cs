@@ -80,6 +80,53 @@ namespace Blackboard_Calculator.Tests
             Assert.DoesNotContain(ScrollerItems(), i => i.Type == ScrollerItemTypes.Unit);
         }
 
+        // A Geometry operation on new arguments ("4", "2 m", "300 cm²"): what the screen shows of it, before it is deleted again
+        static string Geometry(string subgroup, string operation, params string[] arguments)
+        {
+            Play("tap board 40 60", "press f(x)");
+            Choose(AppResources.Geometry); Choose(subgroup); Choose(operation);
+            Element element = Controller.Board.FindElement(Controller.Board.SelectedElements.Single().ParentElementId);
+            for (int i = 0; i < arguments.Length; i++)
+            {
+                string[] parts = arguments[i].Split(' ');
+                if (!Controller.Board.FindElement(element.Elements[i]).IsSelected) Play("tap " + element.Elements[i]);
+                foreach (char digit in parts[0]) Play("press " + digit);
+                if (parts.Length == 1) continue;
+                Play("press Unit");
+                if (ScrollerItems().Any(item => item.Name == AppResources.Length)) Choose(parts[1].EndsWith("²") ? AppResources.Area : AppResources.Length);
+                Choose(parts[1]);
+            }
+            string screen = Play("tap board 300 700", "screen");
+            Play("tap " + element.Id, "hold ButtonBack");
+            return screen;
+        }
+
+        [Fact]
+        public void OperationsAndConversionsTakeTheUnitsTheirArgumentsAskAndTheBestFittingResultUnit()
+        {
+            LicenseInformation.SetIsTrialForTests(false);
+            Assert.Contains("\"= 24 m³\"", Geometry(AppResources.Volume, "RegularPrismVolume", "4", "2 m", "3 m"));
+            Assert.Contains("\"= 49.94 m²\"", Geometry(AppResources.SurfaceArea, "RegularPrismSurfaceArea", "4", "2 m", "3 m"));
+            Assert.Contains("\"= 0.01 m³\"", Geometry(AppResources.Volume, "PyramidVolume", "300 cm²", "1 m"));
+            Assert.Contains("\"= 0.03 m³\"", Geometry(AppResources.Volume, "IrregularPrismVolume", "300 cm²", "1 m"));
+
+            Play("tap board 40 60", "press 5", "press Unit");
+            Choose("Length"); Choose("m");
+            Play("press ÷", "press 2", "press Unit");
+            Choose("Time"); Choose("s");
+            Assert.Contains("\"= 2.5 m/s\"", Screen());
+
+            Play("tap board 300 700", "tap board 40 300", "press 1", "press Unit");
+            Choose(AppResources.Area); Choose("mi²");
+            Play("press Unit");
+            Choose("m²");
+            Assert.Equal("2589988.110336", Controller.Board.SelectedElements.Single().Content);
+
+            Play("tap board 300 700", "tap board 40 500", "press 1", "press Unit");
+            Choose(AppResources.Weight); Choose("dag");
+            Assert.Equal("Dekagram", Controller.Board.SelectedElements.Single().Unit.Id);
+        }
+
         [Fact]
         public void AbcKeyNamesTheSelectedElementAndTwoEntersActAsEnter()
         {

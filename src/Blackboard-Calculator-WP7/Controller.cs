@@ -508,6 +508,7 @@ namespace Blackboard_Calculator_WP7
             catch
             {
                 Controller.SwitchScroller(true);
+                ErrorManager.HandleServiceError();
             }
         }
 

@@ -274,8 +274,7 @@ namespace Blackboard_Calculator_WP7.Units
 		{
 			IOrderedEnumerable<ExpressionUnit> predicate = from item in ExpressionUnitGroup.Items[@group.Id].Units
 														   where item.Structure != null && ExpressionUnitStructure.FindIntersectionCount(item.Structure, structure) > 0
-														   orderby ExpressionUnitStructure.FindIntersectionCount(item.Structure, structure) descending
-														   orderby item.Coeficient
+														   orderby ExpressionUnitStructure.FindIntersectionCount(item.Structure, structure) descending, item.Coeficient
 														   select item;
 			if (predicate.Count() > 0)
 			{

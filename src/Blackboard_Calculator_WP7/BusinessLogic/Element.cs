@@ -354,7 +354,7 @@ namespace Blackboard_Calculator_WP7.BusinessLogic
         public void RemoveUnit(Dictionary<string, Element> boardElements)
         {
             Unit = null;
-            foreach (string childId in Elements)
+            foreach (string childId in Elements.Where(item => item != null))
             {
                 boardElements[childId].RemoveUnit(boardElements);
             }
@@ -376,7 +376,7 @@ namespace Blackboard_Calculator_WP7.BusinessLogic
             switch (status)
             {
                 case ElementArgumentUnitsStatus.NoUnit:
-                    if (Operation.UnitGroup != null && Operation.Arguments.Where(item => item.UnitGroup.Id != "NoUnitGroup").Count() == 0)
+                    if (Operation.UnitGroup != null && Operation.Arguments.Where(item => item.UnitGroup == null || item.UnitGroup.Id != "NoUnitGroup").Count() == 0)
                     {
                         actualGroup = Operation.UnitGroup;
                     }
@@ -690,7 +690,7 @@ namespace Blackboard_Calculator_WP7.BusinessLogic
                     {
                         haveElementUnits = true;
                     }
-                    if (haveArguments && Operation.Arguments[i].UnitGroup != null && elemUnitGroup != Operation.Arguments[i].UnitGroup)
+                    if (haveArguments && i < Operation.Arguments.Count && Operation.Arguments[i].UnitGroup != null && elemUnitGroup != Operation.Arguments[i].UnitGroup)
                     {
                         unsupportedUnits = true;
                     }                   
@@ -856,7 +856,10 @@ namespace Blackboard_Calculator_WP7.BusinessLogic
 
                     if (reader.LocalName == "ChildId")
                     {
-                        reader.Read();
+                        if (!reader.IsEmptyElement)
+                        {
+                            reader.Read();
+                        }
                         string childId = reader.Value;
                         if (string.IsNullOrEmpty(childId))
                         {

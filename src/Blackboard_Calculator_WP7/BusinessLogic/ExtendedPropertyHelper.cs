@@ -79,7 +79,7 @@ namespace Blackboard_Calculator_WP7.BusinessLogic
 
                         foreach (byte hex in uniqueIDBytes)
                         {
-                            uniqueID.Append(hex.ToString("X"));
+                            uniqueID.Append(hex.ToString("X2"));
                         }
 
                         deviceUniqueID = (uniqueID.ToString());

@@ -29,6 +29,8 @@ namespace Blackboard_Calculator_WP7.BusinessLogic
             }
             catch
             {
+                Controller.SwitchScroller(true);
+                ErrorManager.HandleServiceError();
             }
 
         }

@@ -27,7 +27,7 @@ namespace Blackboard_Calculator_WP7.BusinessLogic
 
             if (!toDisplay)
             {
-                return number.ToString(Settings.UICulture);
+                return number.ToString("R", Settings.UICulture);
             }
 
             if (double.IsNaN(number) || double.IsInfinity(number))

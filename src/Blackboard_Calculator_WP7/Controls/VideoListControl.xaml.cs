@@ -89,6 +89,7 @@ namespace Blackboard_Calculator_WP7.Controls
 				if (!BusinessLogic.Settings.NetworkIsAvailable)
 				{
 					BusinessLogic.ErrorManager.HandleNoInternetConnectionError();
+					ListBoxItems.SelectedItem = null;
 					return;
 				}
 
@@ -101,6 +102,7 @@ namespace Blackboard_Calculator_WP7.Controls
 					player.Show();
 				}
 				catch {}
+				ListBoxItems.SelectedItem = null;
 			}
 		}
 		#endregion

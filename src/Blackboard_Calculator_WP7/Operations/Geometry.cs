@@ -66,7 +66,7 @@ namespace Blackboard_Calculator_WP7.Operations
         public PyramidVolume()
             : base("PyramidVolume", "PyramidVolume", "PyramidVolume", 2, 2, OperationLayouts.BeforeArguments)
         {
-            this.Arguments.Add(new OperationArgument("BaseArea", "base area", Units.ExpressionUnitGroup.Items["Length"]));
+            this.Arguments.Add(new OperationArgument("BaseArea", "base area", Units.ExpressionUnitGroup.Items["Area"]));
             this.Arguments.Add(new OperationArgument("Height", "height", Units.ExpressionUnitGroup.Items["Length"]));
             UnitGroup = Units.ExpressionUnitGroup.Items["Volume"];
             IsTrial = false;
@@ -104,7 +104,7 @@ namespace Blackboard_Calculator_WP7.Operations
         public RegularPrismVolume()
             : base("RegularPrismVolume", "RegularPrismVolume", "RegularPrismVolume", 3, 3, OperationLayouts.BeforeArguments)
         {
-            this.Arguments.Add(new OperationArgument("NumberOfSides", "# sides", Units.ExpressionUnitGroup.Items["Length"]));
+            this.Arguments.Add(new OperationArgument("NumberOfSides", "# sides", Units.ExpressionUnitGroup.Items["NoUnitGroup"]));
             this.Arguments.Add(new OperationArgument("Radius", "radius", Units.ExpressionUnitGroup.Items["Length"]));
             this.Arguments.Add(new OperationArgument("Height", "height", Units.ExpressionUnitGroup.Items["Length"]));
             UnitGroup = Units.ExpressionUnitGroup.Items["Volume"];
@@ -115,7 +115,7 @@ namespace Blackboard_Calculator_WP7.Operations
         {
             if (argumentValues.Count < MinNumberOfArguments || argumentValues.Count > MaxNumberOfArguments)
                 return Settings.ErrorResult;
-            return argumentValues[0] / 4 * argumentValues[2] * Math.Pow(argumentValues[1], 2) * (1 / Math.Tan(Math.PI / argumentValues[0]));
+            return argumentValues[0] / 2 * argumentValues[2] * Math.Pow(argumentValues[1], 2) * Math.Sin(2 * Math.PI / argumentValues[0]);
         }
     }
 
@@ -124,7 +124,7 @@ namespace Blackboard_Calculator_WP7.Operations
         public IrregularPrismVolume()
             : base("IrregularPrismVolume", "IrregularPrismVolume", "IrregularPrismVolume", 2, 2, OperationLayouts.BeforeArguments)
         {
-            this.Arguments.Add(new OperationArgument("BaseArea", "base area", Units.ExpressionUnitGroup.Items["Length"]));
+            this.Arguments.Add(new OperationArgument("BaseArea", "base area", Units.ExpressionUnitGroup.Items["Area"]));
             this.Arguments.Add(new OperationArgument("Height", "height", Units.ExpressionUnitGroup.Items["Length"]));
             UnitGroup = Units.ExpressionUnitGroup.Items["Volume"];
             IsTrial = false;
@@ -330,7 +330,7 @@ namespace Blackboard_Calculator_WP7.Operations
         public RegularPrismSurfaceArea()
             : base("RegularPrismSurfaceArea", "RegularPrismSurfaceArea", "RegularPrismSurfaceArea", 3, 3, OperationLayouts.BeforeArguments)
         {
-            this.Arguments.Add(new OperationArgument("NumberOfSides", "# sides", Units.ExpressionUnitGroup.Items["Length"]));
+            this.Arguments.Add(new OperationArgument("NumberOfSides", "# sides", Units.ExpressionUnitGroup.Items["NoUnitGroup"]));
             this.Arguments.Add(new OperationArgument("Circumradius", "circumradius", Units.ExpressionUnitGroup.Items["Length"]));
             this.Arguments.Add(new OperationArgument("Height", "height", Units.ExpressionUnitGroup.Items["Length"]));
             UnitGroup = Units.ExpressionUnitGroup.Items["Area"];
@@ -341,7 +341,7 @@ namespace Blackboard_Calculator_WP7.Operations
         {
             if (argumentValues.Count < MinNumberOfArguments || argumentValues.Count > MaxNumberOfArguments)
                 return Settings.ErrorResult;
-            return argumentValues[0] / 2 * Math.Pow(argumentValues[1], 2) * (1 / Math.Tan(Math.PI / argumentValues[0])) + argumentValues[0] * argumentValues[1] * argumentValues[2];
+            return argumentValues[0] * Math.Pow(argumentValues[1], 2) * Math.Sin(2 * Math.PI / argumentValues[0]) + argumentValues[0] * 2 * argumentValues[1] * Math.Sin(Math.PI / argumentValues[0]) * argumentValues[2];
         }
     }
 

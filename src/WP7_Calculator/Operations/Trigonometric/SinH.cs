@@ -25,7 +25,7 @@ namespace Blackboard_Calculator_WP7.Operations
             if (argumentValues.Count < MinNumberOfArguments || argumentValues.Count > MaxNumberOfArguments)
                 return Settings.ErrorResult;
 
-            return Math.Sinh(argumentValues[0] * Math.PI / 180);
+            return Math.Sinh(argumentValues[0]);
             }
         }
     }

@@ -2,7 +2,7 @@ namespace Blackboard_Calculator_WP7.Units
 {
     public class Dekagram : ExpressionUnit{
         public Dekagram()
-            : base("Dekagram", "dam", 0.01m)
+            : base("Dekagram", "dag", 0.01m)
         {
             IsTrial = false;
         }

@@ -8,7 +8,7 @@ namespace Blackboard_Calculator_WP7.Units
             : base("Henry", "H", 1m)
         {
             List<string> by = new List<String>() { "Meter", "Meter", "Kilogram" };
-            List<string> violate = new List<String>() { "Second", "Second", "Ampere" };
+            List<string> violate = new List<String>() { "Second", "Second", "Ampere", "Ampere" };
             Structure = new ExpressionUnitStructure(by, violate);
             IsTrial = false;
         }

@@ -2,7 +2,7 @@ namespace Blackboard_Calculator_WP7.Units
 {
     public class HorsePower : ExpressionUnit{
         public HorsePower()
-            : base("HorsePower", "CV", 745.69987158227m)
+            : base("HorsePower", "CV", 735.49875m)
         {
             IsTrial = false;
         }

@@ -5,7 +5,7 @@ namespace Blackboard_Calculator_WP7.Units
 {
     public class SquareMile : ExpressionUnit{
         public SquareMile()
-            : base("SquareMile", "mi²", 2589846m)
+            : base("SquareMile", "mi²", 2589988.110336m)
         {
             Structure = new ExpressionUnitStructure(new List<String>() { "Mile", "Mile" }, null);
             IsTrial = false;
