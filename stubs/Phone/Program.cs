@@ -62,7 +62,7 @@ namespace Phone
             OutsideServices.HoldReplies = true;
             app = new Blackboard_Calculator_WP7.App();
             PhoneApplicationService.Current.RaiseLaunching();
-            Frame.Navigate(new Uri("/Views/MainPage.xaml", UriKind.Relative));
+            Frame.Navigate(new Uri("/MainPage.xaml", UriKind.Relative));
             Pump();
         }
 
