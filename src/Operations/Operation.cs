@@ -35,7 +35,7 @@ namespace Blackboard_Calculator_WP7.Operations
         public static Dictionary<string, Operation> Items = new Dictionary<string, Operation>
         {
             {"Addition", new Addition()},
-            {"Substraction", new Substraction()},
+            {"Substraction", new Subtraction()},
             {"Reference", new Reference()},            
             {"Multiplication", new Multiplication()},
             {"Division", new Division()},

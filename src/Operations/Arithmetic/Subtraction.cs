@@ -9,9 +9,9 @@ using Blackboard_Calculator_WP7.Units;
 
 namespace Blackboard_Calculator_WP7.Operations
     {
-    public class Substraction : Operation
+    public class Subtraction : Operation
         {
-        public Substraction()
+        public Subtraction()
             : 
             base("Substraction", "-", "Sub", 1, Int32.MaxValue, OperationLayouts.BetweenArguments)
             {
