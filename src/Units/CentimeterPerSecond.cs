@@ -7,9 +7,9 @@ namespace Blackboard_Calculator_WP7.Units
         public CentimeterPerSecond()
             : base("CentimeterPerSecond", "cm/s", 0.01m)
         {
-            List<string> by = new List<String>() { "Centimeter" };
-            List<string> violate = new List<String>() { "Second" };
-            Structure = new ExpressionUnitStructure(by, violate);
+            List<string> numeratorUnitIds = new List<String>() { "Centimeter" };
+            List<string> denominatorUnitIds = new List<String>() { "Second" };
+            Structure = new ExpressionUnitStructure(numeratorUnitIds, denominatorUnitIds);
             IsTrial = false;
         }
     }

@@ -7,9 +7,9 @@ namespace Blackboard_Calculator_WP7.Units
         public Farad()
             : base("Farad", "F", 1m)
         {
-            List<string> by = new List<String>() { "Second", "Second", "Second", "Second", "Ampere", "Ampere" };
-            List<string> violate = new List<String>() { "Kilogram", "Meter", "Meter" };
-            Structure = new ExpressionUnitStructure(by, violate);
+            List<string> numeratorUnitIds = new List<String>() { "Second", "Second", "Second", "Second", "Ampere", "Ampere" };
+            List<string> denominatorUnitIds = new List<String>() { "Kilogram", "Meter", "Meter" };
+            Structure = new ExpressionUnitStructure(numeratorUnitIds, denominatorUnitIds);
             IsTrial = false;
         }
     }

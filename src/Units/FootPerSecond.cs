@@ -7,9 +7,9 @@ namespace Blackboard_Calculator_WP7.Units
         public FootPerSecond()
             : base("FootPerSecond", "ft/s", 0.3048m)
         {
-            List<string> by = new List<String>() { "Foot" };
-            List<string> violate = new List<String>() { "Second" };
-            Structure = new ExpressionUnitStructure(by, violate);
+            List<string> numeratorUnitIds = new List<String>() { "Foot" };
+            List<string> denominatorUnitIds = new List<String>() { "Second" };
+            Structure = new ExpressionUnitStructure(numeratorUnitIds, denominatorUnitIds);
             IsTrial = false;
         }
     }

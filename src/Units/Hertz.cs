@@ -7,9 +7,9 @@ namespace Blackboard_Calculator_WP7.Units
         public Hertz()
             : base("Hertz" , "Hz", 1m)
         {
-            List<String> violate = new List<string>();
-            violate.Add("Second");
-            Structure = new ExpressionUnitStructure(null, violate);
+            List<String> denominatorUnitIds = new List<string>();
+            denominatorUnitIds.Add("Second");
+            Structure = new ExpressionUnitStructure(null, denominatorUnitIds);
             IsTrial = false;
         }
     }

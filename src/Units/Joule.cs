@@ -7,14 +7,14 @@ namespace Blackboard_Calculator_WP7.Units
         public Joule()
             : base("Joule", "J", 1m)
         {
-            List<string> by = new List<String>()
+            List<string> numeratorUnitIds = new List<String>()
             {
                 "Meter",
                 "Meter",
                 "Kilogram"
             };
-            List<string> violate = new List<String>() { "Second", "Second" };
-            Structure = new ExpressionUnitStructure(by, violate);
+            List<string> denominatorUnitIds = new List<String>() { "Second", "Second" };
+            Structure = new ExpressionUnitStructure(numeratorUnitIds, denominatorUnitIds);
             IsTrial = false;
         }
     }

@@ -7,9 +7,9 @@ namespace Blackboard_Calculator_WP7.Units
         public Katal()
             : base("Katal" , "kat", 1m)
         {
-            List<string> by = new List<String>() { "Mole" };
-            List<string> violate = new List<String>() { "Second" };
-            Structure = new ExpressionUnitStructure(by, violate);
+            List<string> numeratorUnitIds = new List<String>() { "Mole" };
+            List<string> denominatorUnitIds = new List<String>() { "Second" };
+            Structure = new ExpressionUnitStructure(numeratorUnitIds, denominatorUnitIds);
             IsTrial = false;
         }
     }

@@ -7,9 +7,9 @@ namespace Blackboard_Calculator_WP7.Units
         public KilometerPerHour()
             : base("KilometerPerHour", "km/h", 0.277777777777777m)
         {
-            List<string> by = new List<String>() { "Kilometer" };
-            List<string> violate = new List<String>() { "Hour" };
-            Structure = new ExpressionUnitStructure(by, violate);
+            List<string> numeratorUnitIds = new List<String>() { "Kilometer" };
+            List<string> denominatorUnitIds = new List<String>() { "Hour" };
+            Structure = new ExpressionUnitStructure(numeratorUnitIds, denominatorUnitIds);
             IsTrial = false;
         }
     }

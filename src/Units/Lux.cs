@@ -7,9 +7,9 @@ namespace Blackboard_Calculator_WP7.Units
         public Lux()
             : base("Lux" , "lx", 1m)
         {
-            List<string> by = new List<String>() { "Candela" };
-            List<string> violate = new List<String>() { "Meter", "Meter" };
-            Structure = new ExpressionUnitStructure(by, violate);
+            List<string> numeratorUnitIds = new List<String>() { "Candela" };
+            List<string> denominatorUnitIds = new List<String>() { "Meter", "Meter" };
+            Structure = new ExpressionUnitStructure(numeratorUnitIds, denominatorUnitIds);
             IsTrial = false;
         }
     }

@@ -7,9 +7,9 @@ namespace Blackboard_Calculator_WP7.Units
         public MeterPerSquareSecond()
             : base("MeterPerSquareSecond", "m/s²", 1m)
         {
-            List<string> by = new List<String>() { "Meter" };
-            List<string> violate = new List<String>() { "Second", "Second" };
-            Structure = new ExpressionUnitStructure(by, violate);
+            List<string> numeratorUnitIds = new List<String>() { "Meter" };
+            List<string> denominatorUnitIds = new List<String>() { "Second", "Second" };
+            Structure = new ExpressionUnitStructure(numeratorUnitIds, denominatorUnitIds);
             IsTrial = false;
         }
     }

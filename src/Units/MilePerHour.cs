@@ -7,9 +7,9 @@ namespace Blackboard_Calculator_WP7.Units
         public MilePerHour()
             : base("MilePerHour", "mph", 0.44704m)
         {
-            List<string> by = new List<String>() { "Mile" };
-            List<string> violate = new List<String>() { "Hour" };
-            Structure = new ExpressionUnitStructure(by, violate);
+            List<string> numeratorUnitIds = new List<String>() { "Mile" };
+            List<string> denominatorUnitIds = new List<String>() { "Hour" };
+            Structure = new ExpressionUnitStructure(numeratorUnitIds, denominatorUnitIds);
             IsTrial = false;
         }
     }

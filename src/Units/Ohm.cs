@@ -7,9 +7,9 @@ namespace Blackboard_Calculator_WP7.Units
         public Ohm()
             : base("Ohm", "Ω", 1m)
         {
-            List<string> by = new List<String>() { "Meter", "Meter", "Kilogram" };
-            List<string> violate = new List<String>() { "Second", "Second", "Second", "Ampere", "Ampere" };
-            Structure = new ExpressionUnitStructure(by, violate);
+            List<string> numeratorUnitIds = new List<String>() { "Meter", "Meter", "Kilogram" };
+            List<string> denominatorUnitIds = new List<String>() { "Second", "Second", "Second", "Ampere", "Ampere" };
+            Structure = new ExpressionUnitStructure(numeratorUnitIds, denominatorUnitIds);
             IsTrial = false;
         }
     }

@@ -7,9 +7,9 @@ namespace Blackboard_Calculator_WP7.Units
         public Tesla()
             : base("Tesla", "T", 1m)
         {
-            List<string> by = new List<String>() { "Kilogram" };
-            List<string> violate = new List<String>() { "Second", "Second", "Ampere" };
-            Structure = new ExpressionUnitStructure(by, violate);
+            List<string> numeratorUnitIds = new List<String>() { "Kilogram" };
+            List<string> denominatorUnitIds = new List<String>() { "Second", "Second", "Ampere" };
+            Structure = new ExpressionUnitStructure(numeratorUnitIds, denominatorUnitIds);
             IsTrial = false;
         }
     }
