@@ -272,13 +272,13 @@ namespace Blackboard_Calculator_WP7.Units
 
 		public static ExpressionUnit FindUnit(ExpressionUnitGroup group, ExpressionUnitStructure structure)
 		{
-			IOrderedEnumerable<ExpressionUnit> predicate = from item in ExpressionUnitGroup.Items[@group.Id].Units
+			IOrderedEnumerable<ExpressionUnit> matchingUnits = from item in ExpressionUnitGroup.Items[@group.Id].Units
 														   where item.Structure != null && ExpressionUnitStructure.FindIntersectionCount(item.Structure, structure) > 0
 														   orderby ExpressionUnitStructure.FindIntersectionCount(item.Structure, structure) descending, item.Coeficient
 														   select item;
-			if (predicate.Count() > 0)
+			if (matchingUnits.Count() > 0)
 			{
-				return predicate.First();
+				return matchingUnits.First();
 			}
 
 			if (!structure.IsEmpty() && structure.NumeratorUnitIds.Count() > 0 && ExpressionUnitGroup.GetUnitGroup(Items[structure.NumeratorUnitIds.First()]) == group)
