@@ -68,9 +68,7 @@ namespace Blackboard_Calculator_WP7.Units
 
 		public static int FindIntersectionCount(ExpressionUnitStructure structure1, ExpressionUnitStructure structure2)
 		{
-			int result = 0;
-			result = structure1.NumeratorUnitIds.Intersect(structure2.NumeratorUnitIds).Count() + structure1.DenominatorUnitIds.Intersect(structure2.DenominatorUnitIds).Count();
-			return result;
+			return structure1.NumeratorUnitIds.Intersect(structure2.NumeratorUnitIds).Count() + structure1.DenominatorUnitIds.Intersect(structure2.DenominatorUnitIds).Count();
 		}
 
 		public bool IsEmpty()
