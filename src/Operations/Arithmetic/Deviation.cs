@@ -35,7 +35,7 @@ namespace Blackboard_Calculator_WP7.Operations
 
             foreach (var item in argumentValues)
                 {
-                result += Math.Pow(Convert.ToDouble(item) - average, 2);
+                result += Math.Pow(item - average, 2);
                 }
 
             return Math.Sqrt(result / number);
