@@ -256,7 +256,7 @@ namespace Blackboard_Calculator_WP7.BusinessLogic
         {
             if (Operation != null)
             {
-                List<double> nums = new List<double>();
+                List<double> values = new List<double>();
 
                 ExpressionUnitGroup group = ExpressionUnitGroup.GetUnitGroup(Unit);
 
@@ -282,24 +282,24 @@ namespace Blackboard_Calculator_WP7.BusinessLogic
                         Element elem = boardElements[elemId];
                         if (elem != null && !string.IsNullOrEmpty(elem.Content))
                         {
-                            double num;
-                            if (!double.TryParse(elem.Content, NumberStyles.Any, Settings.UICulture, out num))
+                            double value;
+                            if (!double.TryParse(elem.Content, NumberStyles.Any, Settings.UICulture, out value))
                             {
                                 return Settings.ErrorResult;
                             }
 
                             ExpressionUnitGroup otherGroup = ExpressionUnitGroup.GetUnitGroup(elem.Unit);
                             ExpressionUnit expectedUnit = singleUnitGroup ? Unit : otherGroup.GetBaseUnit();
-                            num = Convert.ToDouble(ExpressionUnit.Convert(elem.Unit, expectedUnit, num));
+                            value = Convert.ToDouble(ExpressionUnit.Convert(elem.Unit, expectedUnit, value));
 
-                            nums.Add(num);
+                            values.Add(value);
                         }
                     }
                 }
 
-                if (nums.Count > 0)
+                if (values.Count > 0)
                 {
-                    return ExpressionUnit.Convert(Operation.ResultUnit != null ? Operation.ResultUnit : !singleUnitGroup ? group.GetBaseUnit() : Unit, Unit, Operation.Perform(nums));
+                    return ExpressionUnit.Convert(Operation.ResultUnit != null ? Operation.ResultUnit : !singleUnitGroup ? group.GetBaseUnit() : Unit, Unit, Operation.Perform(values));
 
                 }
 
