@@ -481,13 +481,13 @@ namespace Blackboard_Calculator_WP7.BusinessLogic
                             parameter = boardElements[Elements.ElementAt<string>(1)].Content;
                         }
 
-                        double factor;
+                        double exponent;
 
-                        if (double.TryParse(parameter, NumberStyles.Any, Settings.UICulture, out factor))
+                        if (double.TryParse(parameter, NumberStyles.Any, Settings.UICulture, out exponent))
                         {
-                            factor = Math.Floor(factor);
+                            exponent = Math.Floor(exponent);
 
-                            for (int i = 0; i < factor; i++)
+                            for (int i = 0; i < exponent; i++)
                             {
                                 ExpressionUnitGroupStructure tempGroupStructure;
                                 ExpressionUnitStructure tempUnitStructure;
@@ -546,11 +546,11 @@ namespace Blackboard_Calculator_WP7.BusinessLogic
                             param = boardElements[Elements.ElementAt<string>(1)].Content;
                         }
 
-                        double pow;
+                        double degree;
 
-                        if (double.TryParse(param, NumberStyles.Any, Settings.UICulture, out pow))
+                        if (double.TryParse(param, NumberStyles.Any, Settings.UICulture, out degree))
                         {
-                            pow = Math.Floor(pow);
+                            degree = Math.Floor(degree);
 
                             ExpressionUnitGroupStructure rootGroupStructure;
                             ExpressionUnitStructure rootUnitStructure;
@@ -565,14 +565,14 @@ namespace Blackboard_Calculator_WP7.BusinessLogic
                             if (!groupSelected)
                             {
                                 rootGroupStructure.Simplify();
-                                if (pow == 1)
+                                if (degree == 1)
                                 {
                                     groupStructure.NumeratorGroupIds.AddRange(rootGroupStructure.NumeratorGroupIds);
                                     groupStructure.DenominatorGroupIds.AddRange(rootGroupStructure.DenominatorGroupIds);
                                 }
                                 else
                                 {
-                                    if (rootGroupStructure.NumeratorGroupIds.Count == pow && rootGroupStructure.DenominatorGroupIds.Count == 0)
+                                    if (rootGroupStructure.NumeratorGroupIds.Count == degree && rootGroupStructure.DenominatorGroupIds.Count == 0)
                                     {
                                         groupStructure.NumeratorGroupIds.Add(rootGroupStructure.NumeratorGroupIds.First<string>());
                                     }
@@ -584,14 +584,14 @@ namespace Blackboard_Calculator_WP7.BusinessLogic
                             }
 
                             rootUnitStructure.Simplify();
-                            if (pow == 1)
+                            if (degree == 1)
                             {
                                 unitStructure.NumeratorUnitIds.AddRange(rootUnitStructure.NumeratorUnitIds);
                                 unitStructure.DenominatorUnitIds.AddRange(rootUnitStructure.DenominatorUnitIds);
                             }
                             else
                             {
-                                if (rootUnitStructure.NumeratorUnitIds.Count == pow && rootUnitStructure.DenominatorUnitIds.Count == 0)
+                                if (rootUnitStructure.NumeratorUnitIds.Count == degree && rootUnitStructure.DenominatorUnitIds.Count == 0)
                                 {
                                     unitStructure.NumeratorUnitIds.Add(rootUnitStructure.NumeratorUnitIds.First<string>());
                                 }
