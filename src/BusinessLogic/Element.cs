@@ -478,7 +478,7 @@ namespace Blackboard_Calculator_WP7.BusinessLogic
                         string parameter = "2";
                         if (Operation.Id == "Power" && Elements.Count > 1)
                         {
-                            parameter = boardElements[Elements.ElementAt<string>(1)].Content;
+                            parameter = boardElements[Elements.ElementAt(1)].Content;
                         }
 
                         double exponent;
@@ -492,7 +492,7 @@ namespace Blackboard_Calculator_WP7.BusinessLogic
                                 ExpressionUnitGroupStructure tempGroupStructure;
                                 ExpressionUnitStructure tempUnitStructure;
 
-                                boardElements[Elements.ElementAt<string>(0)].GetExpressionUnitStructure(boardElements, out tempGroupStructure, out tempUnitStructure);
+                                boardElements[Elements.ElementAt(0)].GetExpressionUnitStructure(boardElements, out tempGroupStructure, out tempUnitStructure);
 
                                 if (!groupSelected)
                                 {
@@ -511,7 +511,7 @@ namespace Blackboard_Calculator_WP7.BusinessLogic
                         ExpressionUnitGroupStructure divGroupStructure;
                         ExpressionUnitStructure divUnitStructure;
 
-                        boardElements[Elements.ElementAt<string>(0)].GetExpressionUnitStructure(boardElements, out divGroupStructure, out divUnitStructure);
+                        boardElements[Elements.ElementAt(0)].GetExpressionUnitStructure(boardElements, out divGroupStructure, out divUnitStructure);
 
                         if (!groupSelected)
                         {
@@ -524,7 +524,7 @@ namespace Blackboard_Calculator_WP7.BusinessLogic
 
                         if (Elements.Count > 1)
                         {
-                            boardElements[Elements.ElementAt<string>(1)].GetExpressionUnitStructure(boardElements, out divGroupStructure, out divUnitStructure);
+                            boardElements[Elements.ElementAt(1)].GetExpressionUnitStructure(boardElements, out divGroupStructure, out divUnitStructure);
 
                             if (!groupSelected)
                             {
@@ -543,7 +543,7 @@ namespace Blackboard_Calculator_WP7.BusinessLogic
 
                         if (Operation.Id == "Root" && Elements.Count > 1)
                         {
-                            param = boardElements[Elements.ElementAt<string>(1)].Content;
+                            param = boardElements[Elements.ElementAt(1)].Content;
                         }
 
                         double degree;
@@ -555,7 +555,7 @@ namespace Blackboard_Calculator_WP7.BusinessLogic
                             ExpressionUnitGroupStructure rootGroupStructure;
                             ExpressionUnitStructure rootUnitStructure;
 
-                            boardElements[Elements.ElementAt<string>(0)].GetExpressionUnitStructure(boardElements, out rootGroupStructure, out rootUnitStructure);
+                            boardElements[Elements.ElementAt(0)].GetExpressionUnitStructure(boardElements, out rootGroupStructure, out rootUnitStructure);
 
                             if (rootUnitStructure.IsEmpty())
                             {
@@ -574,7 +574,7 @@ namespace Blackboard_Calculator_WP7.BusinessLogic
                                 {
                                     if (rootGroupStructure.NumeratorGroupIds.Count == degree && rootGroupStructure.DenominatorGroupIds.Count == 0)
                                     {
-                                        groupStructure.NumeratorGroupIds.Add(rootGroupStructure.NumeratorGroupIds.First<string>());
+                                        groupStructure.NumeratorGroupIds.Add(rootGroupStructure.NumeratorGroupIds.First());
                                     }
                                     else
                                     {
@@ -593,7 +593,7 @@ namespace Blackboard_Calculator_WP7.BusinessLogic
                             {
                                 if (rootUnitStructure.NumeratorUnitIds.Count == degree && rootUnitStructure.DenominatorUnitIds.Count == 0)
                                 {
-                                    unitStructure.NumeratorUnitIds.Add(rootUnitStructure.NumeratorUnitIds.First<string>());
+                                    unitStructure.NumeratorUnitIds.Add(rootUnitStructure.NumeratorUnitIds.First());
                                 }
                             }
                         }
@@ -604,7 +604,7 @@ namespace Blackboard_Calculator_WP7.BusinessLogic
                         ExpressionUnitGroupStructure propGroupStructure;
                         ExpressionUnitStructure propUnitStructure;
 
-                        boardElements[Elements.ElementAt<string>(0)].GetExpressionUnitStructure(boardElements, out propGroupStructure, out propUnitStructure);
+                        boardElements[Elements.ElementAt(0)].GetExpressionUnitStructure(boardElements, out propGroupStructure, out propUnitStructure);
 
                         if (!groupSelected)
                         {
@@ -647,9 +647,9 @@ namespace Blackboard_Calculator_WP7.BusinessLogic
                             {
                                 groupStructure.NumeratorGroupIds.Add("UnsupportedGroup");
                             }
-                            else if (foundUnitGroups.Count == 1 && foundUnitGroups.First<ExpressionUnitGroup>() != null)
+                            else if (foundUnitGroups.Count == 1 && foundUnitGroups.First() != null)
                             {
-                                groupStructure.NumeratorGroupIds.Add(foundUnitGroups.First<ExpressionUnitGroup>().Id);
+                                groupStructure.NumeratorGroupIds.Add(foundUnitGroups.First().Id);
                             }
                         }
 
@@ -666,7 +666,7 @@ namespace Blackboard_Calculator_WP7.BusinessLogic
                             }                            
                         }
 
-                        unitStructure.NumeratorUnitIds.AddRange(foundUnits.OrderBy<ExpressionUnit, decimal>(item=>item.Coeficient).Select<ExpressionUnit, string>(item=>item.Id).ToList<string>());
+                        unitStructure.NumeratorUnitIds.AddRange(foundUnits.OrderBy(item=>item.Coeficient).Select(item=>item.Id).ToList());
 
                         break;
                 }
