@@ -371,9 +371,7 @@ namespace Blackboard_Calculator_WP7.BusinessLogic
             ExpressionUnitStructure unitStructure = new ExpressionUnitStructure();
             ExpressionUnitGroup actualGroup;
 
-            var status = ArgumentsStatus(boardElements);
-
-            switch (status)
+            switch (ArgumentsStatus(boardElements))
             {
                 case ElementArgumentUnitsStatus.NoUnit:
                     if (Operation.UnitGroup != null && Operation.Arguments.Where(item => item.UnitGroup == null || item.UnitGroup.Id != "NoUnitGroup").Count() == 0)
