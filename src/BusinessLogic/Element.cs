@@ -107,7 +107,7 @@ namespace Blackboard_Calculator_WP7.BusinessLogic
 
         public double Height { get; set; }
 
-        private bool isDropTarget { get; set; }
+        private bool isDropTarget;
 
         public bool IsDropTarget
         {
