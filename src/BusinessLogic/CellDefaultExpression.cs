@@ -32,8 +32,8 @@ namespace Blackboard_Calculator_WP7.BusinessLogic
             writer.WriteValue(this.Unit == null ? string.Empty : this.Unit.Id);
             writer.WriteEndElement();
             writer.WriteStartElement("Arguments");
-            foreach (CellDefaultExpression cde in this.Arguments)
-                cde.Serialize(writer);
+            foreach (CellDefaultExpression argument in this.Arguments)
+                argument.Serialize(writer);
             writer.WriteEndElement();
             writer.WriteEndElement();
         }
@@ -49,9 +49,9 @@ namespace Blackboard_Calculator_WP7.BusinessLogic
                     {
                         if (subTree)
                         {
-                            CellDefaultExpression def = new CellDefaultExpression();
-                            def.Deserialize(reader.ReadSubtree());
-                            this.Arguments.Add(def);
+                            CellDefaultExpression argument = new CellDefaultExpression();
+                            argument.Deserialize(reader.ReadSubtree());
+                            this.Arguments.Add(argument);
                         }
                         else
                         {
