@@ -25,7 +25,7 @@ namespace Blackboard_Calculator_WP7.BusinessLogic
 
             try
             {
-                HandleExceptionRequestBody Request = new HandleExceptionRequestBody(ExtendedPropertyHelper.DeviceUniqueID,
+                HandleExceptionRequestBody request = new HandleExceptionRequestBody(ExtendedPropertyHelper.DeviceUniqueID,
                                                                                     ExtendedPropertyHelper.DeviceName,
                                                                                     ExtendedPropertyHelper.WindowsLiveAnonymousID,
                                                                                     string.Empty,
@@ -44,22 +44,22 @@ namespace Blackboard_Calculator_WP7.BusinessLogic
                 ExceptionsServiceSoapClient exceptionsClient = new ExceptionsServiceSoapClient();
 
                 exceptionsClient.HandleExceptionCompleted += new EventHandler<HandleExceptionCompletedEventArgs>(exceptionsClient_HandleExceptionCompleted);
-                exceptionsClient.HandleExceptionAsync(Request.DeviceUniqueId,
-                                                      Request.DeviceName,
-                                                      Request.UserLiveID,
-                                                      Request.ApplicationID,
-                                                      Request.ApplicationVersion,
-                                                      Request.DeviceFirmwareVersion,
-                                                      Request.DeviceHardwareVersion,
-                                                      Request.DeviceTotalMemory,
-                                                      Request.DeviceLocale,
-                                                      Request.Message,
-                                                      Request.Source,
-                                                      Request.StackTrace,
-                                                      Request.TargetSiteName,
-                                                      Request.InnerException,
-                                                      Request.CustomData,
-                                                      Request);
+                exceptionsClient.HandleExceptionAsync(request.DeviceUniqueId,
+                                                      request.DeviceName,
+                                                      request.UserLiveID,
+                                                      request.ApplicationID,
+                                                      request.ApplicationVersion,
+                                                      request.DeviceFirmwareVersion,
+                                                      request.DeviceHardwareVersion,
+                                                      request.DeviceTotalMemory,
+                                                      request.DeviceLocale,
+                                                      request.Message,
+                                                      request.Source,
+                                                      request.StackTrace,
+                                                      request.TargetSiteName,
+                                                      request.InnerException,
+                                                      request.CustomData,
+                                                      request);
             }
             catch
             {
