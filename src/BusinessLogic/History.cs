@@ -22,11 +22,10 @@ namespace Blackboard_Calculator_WP7.BusinessLogic
             {
                 if (templates == null)
                 {
-                    StreamResourceInfo sri = Application.GetResourceStream(new Uri("Templates/Templates.xml", UriKind.Relative));
-                    using (StreamReader sr = new StreamReader(sri.Stream))
+                    StreamResourceInfo resource = Application.GetResourceStream(new Uri("Templates/Templates.xml", UriKind.Relative));
+                    using (StreamReader reader = new StreamReader(resource.Stream))
                     {
-                        String line = sr.ReadToEnd();
-                        templates = Board.Deserialize(line);
+                        templates = Board.Deserialize(reader.ReadToEnd());
                     }
                 }
                 return templates;
