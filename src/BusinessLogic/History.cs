@@ -58,13 +58,13 @@ namespace Blackboard_Calculator_WP7.BusinessLogic
             Settings.History = this;
         }
 
-        public void ClearOldHistory(DateTime dateAfterToClear)
+        public void ClearOldHistory(DateTime olderThanDate)
         {
             List<string> keysToRemove = new List<string>();
             foreach (string key in Container.Keys.ToList())
             {
                 Board board = Board.Deserialize(Container[key]);
-                board.DeleteElements(board.Elements.Values.Where(item => item.Timestamp <= dateAfterToClear).Select(item => item.Id).ToList());
+                board.DeleteElements(board.Elements.Values.Where(item => item.Timestamp <= olderThanDate).Select(item => item.Id).ToList());
                 if (board.Elements.Count == 0)
                     keysToRemove.Add(key);
                 else
