@@ -247,9 +247,9 @@ namespace Blackboard_Calculator_WP7.BusinessLogic
             this.SelectOrder = selectOrder;
         }
 
-        public void MoveTo(double X, double Y)
+        public void MoveTo(double x, double y)
         {
-            Offset = new Point(X, Y);
+            Offset = new Point(x, y);
         }
 
         public object EstimateValue(Dictionary<string, Element> boardElements)
