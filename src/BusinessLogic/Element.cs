@@ -107,7 +107,7 @@ namespace Blackboard_Calculator_WP7.BusinessLogic
 
         public double Height { get; set; }
 
-        private bool isDropTarget { get; set; }
+        private bool isDropTarget;
 
         public bool IsDropTarget
         {
@@ -247,16 +247,16 @@ namespace Blackboard_Calculator_WP7.BusinessLogic
             this.SelectOrder = selectOrder;
         }
 
-        public void MoveTo(double X, double Y)
+        public void MoveTo(double x, double y)
         {
-            Offset = new Point(X, Y);
+            Offset = new Point(x, y);
         }
 
         public object EstimateValue(Dictionary<string, Element> boardElements)
         {
             if (Operation != null)
             {
-                List<double> nums = new List<double>();
+                List<double> values = new List<double>();
 
                 ExpressionUnitGroup group = ExpressionUnitGroup.GetUnitGroup(Unit);
 
@@ -282,24 +282,24 @@ namespace Blackboard_Calculator_WP7.BusinessLogic
                         Element elem = boardElements[elemId];
                         if (elem != null && !string.IsNullOrEmpty(elem.Content))
                         {
-                            double num;
-                            if (!double.TryParse(elem.Content, NumberStyles.Any, Settings.UICulture, out num))
+                            double value;
+                            if (!double.TryParse(elem.Content, NumberStyles.Any, Settings.UICulture, out value))
                             {
                                 return Settings.ErrorResult;
                             }
 
                             ExpressionUnitGroup otherGroup = ExpressionUnitGroup.GetUnitGroup(elem.Unit);
                             ExpressionUnit expectedUnit = singleUnitGroup ? Unit : otherGroup.GetBaseUnit();
-                            num = Convert.ToDouble(ExpressionUnit.Convert(elem.Unit, expectedUnit, num));
+                            value = Convert.ToDouble(ExpressionUnit.Convert(elem.Unit, expectedUnit, value));
 
-                            nums.Add(num);
+                            values.Add(value);
                         }
                     }
                 }
 
-                if (nums.Count > 0)
+                if (values.Count > 0)
                 {
-                    return ExpressionUnit.Convert(Operation.ResultUnit != null ? Operation.ResultUnit : !singleUnitGroup ? group.GetBaseUnit() : Unit, Unit, Operation.Perform(nums));
+                    return ExpressionUnit.Convert(Operation.ResultUnit != null ? Operation.ResultUnit : !singleUnitGroup ? group.GetBaseUnit() : Unit, Unit, Operation.Perform(values));
 
                 }
 
@@ -371,9 +371,7 @@ namespace Blackboard_Calculator_WP7.BusinessLogic
             ExpressionUnitStructure unitStructure = new ExpressionUnitStructure();
             ExpressionUnitGroup actualGroup;
 
-            var status = ArgumentsStatus(boardElements);
-
-            switch (status)
+            switch (ArgumentsStatus(boardElements))
             {
                 case ElementArgumentUnitsStatus.NoUnit:
                     if (Operation.UnitGroup != null && Operation.Arguments.Where(item => item.UnitGroup == null || item.UnitGroup.Id != "NoUnitGroup").Count() == 0)
@@ -478,21 +476,21 @@ namespace Blackboard_Calculator_WP7.BusinessLogic
                         string parameter = "2";
                         if (Operation.Id == "Power" && Elements.Count > 1)
                         {
-                            parameter = boardElements[Elements.ElementAt<string>(1)].Content;
+                            parameter = boardElements[Elements.ElementAt(1)].Content;
                         }
 
-                        double factor;
+                        double exponent;
 
-                        if (double.TryParse(parameter, NumberStyles.Any, Settings.UICulture, out factor))
+                        if (double.TryParse(parameter, NumberStyles.Any, Settings.UICulture, out exponent))
                         {
-                            factor = Math.Floor(factor);
+                            exponent = Math.Floor(exponent);
 
-                            for (int i = 0; i < factor; i++)
+                            for (int i = 0; i < exponent; i++)
                             {
                                 ExpressionUnitGroupStructure tempGroupStructure;
                                 ExpressionUnitStructure tempUnitStructure;
 
-                                boardElements[Elements.ElementAt<string>(0)].GetExpressionUnitStructure(boardElements, out tempGroupStructure, out tempUnitStructure);
+                                boardElements[Elements.ElementAt(0)].GetExpressionUnitStructure(boardElements, out tempGroupStructure, out tempUnitStructure);
 
                                 if (!groupSelected)
                                 {
@@ -511,7 +509,7 @@ namespace Blackboard_Calculator_WP7.BusinessLogic
                         ExpressionUnitGroupStructure divGroupStructure;
                         ExpressionUnitStructure divUnitStructure;
 
-                        boardElements[Elements.ElementAt<string>(0)].GetExpressionUnitStructure(boardElements, out divGroupStructure, out divUnitStructure);
+                        boardElements[Elements.ElementAt(0)].GetExpressionUnitStructure(boardElements, out divGroupStructure, out divUnitStructure);
 
                         if (!groupSelected)
                         {
@@ -524,7 +522,7 @@ namespace Blackboard_Calculator_WP7.BusinessLogic
 
                         if (Elements.Count > 1)
                         {
-                            boardElements[Elements.ElementAt<string>(1)].GetExpressionUnitStructure(boardElements, out divGroupStructure, out divUnitStructure);
+                            boardElements[Elements.ElementAt(1)].GetExpressionUnitStructure(boardElements, out divGroupStructure, out divUnitStructure);
 
                             if (!groupSelected)
                             {
@@ -543,19 +541,19 @@ namespace Blackboard_Calculator_WP7.BusinessLogic
 
                         if (Operation.Id == "Root" && Elements.Count > 1)
                         {
-                            param = boardElements[Elements.ElementAt<string>(1)].Content;
+                            param = boardElements[Elements.ElementAt(1)].Content;
                         }
 
-                        double pow;
+                        double degree;
 
-                        if (double.TryParse(param, NumberStyles.Any, Settings.UICulture, out pow))
+                        if (double.TryParse(param, NumberStyles.Any, Settings.UICulture, out degree))
                         {
-                            pow = Math.Floor(pow);
+                            degree = Math.Floor(degree);
 
                             ExpressionUnitGroupStructure rootGroupStructure;
                             ExpressionUnitStructure rootUnitStructure;
 
-                            boardElements[Elements.ElementAt<string>(0)].GetExpressionUnitStructure(boardElements, out rootGroupStructure, out rootUnitStructure);
+                            boardElements[Elements.ElementAt(0)].GetExpressionUnitStructure(boardElements, out rootGroupStructure, out rootUnitStructure);
 
                             if (rootUnitStructure.IsEmpty())
                             {
@@ -565,16 +563,16 @@ namespace Blackboard_Calculator_WP7.BusinessLogic
                             if (!groupSelected)
                             {
                                 rootGroupStructure.Simplify();
-                                if (pow == 1)
+                                if (degree == 1)
                                 {
                                     groupStructure.NumeratorGroupIds.AddRange(rootGroupStructure.NumeratorGroupIds);
                                     groupStructure.DenominatorGroupIds.AddRange(rootGroupStructure.DenominatorGroupIds);
                                 }
                                 else
                                 {
-                                    if (rootGroupStructure.NumeratorGroupIds.Count == pow && rootGroupStructure.DenominatorGroupIds.Count == 0)
+                                    if (rootGroupStructure.NumeratorGroupIds.Count == degree && rootGroupStructure.DenominatorGroupIds.Count == 0)
                                     {
-                                        groupStructure.NumeratorGroupIds.Add(rootGroupStructure.NumeratorGroupIds.First<string>());
+                                        groupStructure.NumeratorGroupIds.Add(rootGroupStructure.NumeratorGroupIds.First());
                                     }
                                     else
                                     {
@@ -584,16 +582,16 @@ namespace Blackboard_Calculator_WP7.BusinessLogic
                             }
 
                             rootUnitStructure.Simplify();
-                            if (pow == 1)
+                            if (degree == 1)
                             {
                                 unitStructure.NumeratorUnitIds.AddRange(rootUnitStructure.NumeratorUnitIds);
                                 unitStructure.DenominatorUnitIds.AddRange(rootUnitStructure.DenominatorUnitIds);
                             }
                             else
                             {
-                                if (rootUnitStructure.NumeratorUnitIds.Count == pow && rootUnitStructure.DenominatorUnitIds.Count == 0)
+                                if (rootUnitStructure.NumeratorUnitIds.Count == degree && rootUnitStructure.DenominatorUnitIds.Count == 0)
                                 {
-                                    unitStructure.NumeratorUnitIds.Add(rootUnitStructure.NumeratorUnitIds.First<string>());
+                                    unitStructure.NumeratorUnitIds.Add(rootUnitStructure.NumeratorUnitIds.First());
                                 }
                             }
                         }
@@ -604,7 +602,7 @@ namespace Blackboard_Calculator_WP7.BusinessLogic
                         ExpressionUnitGroupStructure propGroupStructure;
                         ExpressionUnitStructure propUnitStructure;
 
-                        boardElements[Elements.ElementAt<string>(0)].GetExpressionUnitStructure(boardElements, out propGroupStructure, out propUnitStructure);
+                        boardElements[Elements.ElementAt(0)].GetExpressionUnitStructure(boardElements, out propGroupStructure, out propUnitStructure);
 
                         if (!groupSelected)
                         {
@@ -647,9 +645,9 @@ namespace Blackboard_Calculator_WP7.BusinessLogic
                             {
                                 groupStructure.NumeratorGroupIds.Add("UnsupportedGroup");
                             }
-                            else if (foundUnitGroups.Count == 1 && foundUnitGroups.First<ExpressionUnitGroup>() != null)
+                            else if (foundUnitGroups.Count == 1 && foundUnitGroups.First() != null)
                             {
-                                groupStructure.NumeratorGroupIds.Add(foundUnitGroups.First<ExpressionUnitGroup>().Id);
+                                groupStructure.NumeratorGroupIds.Add(foundUnitGroups.First().Id);
                             }
                         }
 
@@ -666,7 +664,7 @@ namespace Blackboard_Calculator_WP7.BusinessLogic
                             }                            
                         }
 
-                        unitStructure.NumeratorUnitIds.AddRange(foundUnits.OrderBy<ExpressionUnit, decimal>(item=>item.Coeficient).Select<ExpressionUnit, string>(item=>item.Id).ToList<string>());
+                        unitStructure.NumeratorUnitIds.AddRange(foundUnits.OrderBy(item=>item.Coeficient).Select(item=>item.Id).ToList());
 
                         break;
                 }

@@ -22,11 +22,10 @@ namespace Blackboard_Calculator_WP7.BusinessLogic
             {
                 if (templates == null)
                 {
-                    StreamResourceInfo sri = Application.GetResourceStream(new Uri("Templates/Templates.xml", UriKind.Relative));
-                    using (StreamReader sr = new StreamReader(sri.Stream))
+                    StreamResourceInfo resource = Application.GetResourceStream(new Uri("Templates/Templates.xml", UriKind.Relative));
+                    using (StreamReader reader = new StreamReader(resource.Stream))
                     {
-                        String line = sr.ReadToEnd();
-                        templates = Board.Deserialize(line);
+                        templates = Board.Deserialize(reader.ReadToEnd());
                     }
                 }
                 return templates;
@@ -59,13 +58,13 @@ namespace Blackboard_Calculator_WP7.BusinessLogic
             Settings.History = this;
         }
 
-        public void ClearOldHistory(DateTime dateAfterToClear)
+        public void ClearOldHistory(DateTime olderThanDate)
         {
             List<string> keysToRemove = new List<string>();
             foreach (string key in Container.Keys.ToList())
             {
                 Board board = Board.Deserialize(Container[key]);
-                board.DeleteElements(board.Elements.Values.Where(item => item.Timestamp <= dateAfterToClear).Select(item => item.Id).ToList());
+                board.DeleteElements(board.Elements.Values.Where(item => item.Timestamp <= olderThanDate).Select(item => item.Id).ToList());
                 if (board.Elements.Count == 0)
                     keysToRemove.Add(key);
                 else
