@@ -317,27 +317,27 @@ namespace Blackboard_Calculator_WP7
                         if (data != null && data is CellData)
                         {
                             CellData cellData = data as CellData;
-                            Element element2 = null;
+                            Element dropTargetElement = null;
                             Element gridElement = Controller.Board.FindElement(cellData.GridId);
                             if (cellData.RowIndex == -1)
                             {
-                                element2 = Controller.Board.ReadColumn(gridElement, cellData.ColumnIndex);
+                                dropTargetElement = Controller.Board.ReadColumn(gridElement, cellData.ColumnIndex);
                             }
                             else if (cellData.ColumnIndex == -1)
                             {
-                                element2 = Controller.Board.ReadRow(gridElement, cellData.RowIndex);
+                                dropTargetElement = Controller.Board.ReadRow(gridElement, cellData.RowIndex);
                             }
                             else
                             {
-                                element2 = Controller.Board.ReadCell(gridElement, cellData.RowIndex, cellData.ColumnIndex);
+                                dropTargetElement = Controller.Board.ReadCell(gridElement, cellData.RowIndex, cellData.ColumnIndex);
                             }
 
-                            if (element2 == null)
+                            if (dropTargetElement == null)
                             {
                                 break;
                             }
 
-                            Controller.Board.SetDropTarget(element2.Id, Controller.DraggedElementId);
+                            Controller.Board.SetDropTarget(dropTargetElement.Id, Controller.DraggedElementId);
                             break;
                         }
 
