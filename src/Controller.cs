@@ -999,9 +999,9 @@ namespace Blackboard_Calculator_WP7
                     }
                 }
 
-                foreach (string keys in Settings.History.Container.Keys)
+                foreach (string boardId in Settings.History.Container.Keys)
                 {
-                    Board board = Board.Deserialize(Settings.History.Container[keys]);
+                    Board board = Board.Deserialize(Settings.History.Container[boardId]);
                     IEnumerable<Element> elements = board.Elements.Values.Where(item => item.ParentElementId == null && (section == HistorySections.All || item.IsFavourite == true));
                     foreach (var element in elements)
                     {
@@ -1012,7 +1012,7 @@ namespace Blackboard_Calculator_WP7
                             item.TimeStamp = element.Timestamp;
                             item.Date = element.Timestamp.ToString("dd MMM");
                             item.IsFavourite = element.IsFavourite;
-                            item.BoardId = keys;
+                            item.BoardId = boardId;
                             item.IsEnabled = (selElement.ParentElementId == null || !element.IsGrid);
                             item.ElementId = element.Id;
 
