@@ -537,7 +537,7 @@ namespace Blackboard_Calculator_WP7
             }
 
             writer.WriteStartElement("x", "v", "x");
-            writer.WriteString(Convert.ToString(value));
+            writer.WriteString(value);
             writer.WriteEndElement();
             writer.WriteEndElement();
         }

@@ -160,7 +160,7 @@ public partial class GridControl : UserControl
 		{
 			TextBlock cellText = new TextBlock();
 
-			string stringResult = Convert.ToString(dataElement.Unit == Units.ExpressionUnit.Items["Unsupported"] ? Settings.ErrorResult : ValueFormatter.Format(dataElement.Content, true));
+			string stringResult = dataElement.Unit == Units.ExpressionUnit.Items["Unsupported"] ? Settings.ErrorResult : ValueFormatter.Format(dataElement.Content, true);
 
 			switch (cellType)
 			{

@@ -98,7 +98,7 @@ namespace Blackboard_Calculator_WP7.Controls
 				try
 				{
 					MediaPlayerLauncher player = new MediaPlayerLauncher();
-					player.Media = new Uri(Convert.ToString(selectedVideo.Value), UriKind.Absolute);
+					player.Media = new Uri(selectedVideo.Value, UriKind.Absolute);
 					player.Show();
 				}
 				catch {}
