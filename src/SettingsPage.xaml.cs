@@ -32,7 +32,7 @@ namespace Blackboard_Calculator_WP7
 
         public void LoadSettings()
         {
-            SliderRoundingPrecision.Value = Convert.ToDouble(Settings.RoundingPrecision);
+            SliderRoundingPrecision.Value = Settings.RoundingPrecision;
             toggleSwitchConfirmExit.IsChecked = Settings.ConfirmationOnExit;
         }
 
