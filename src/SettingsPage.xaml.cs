@@ -207,10 +207,10 @@ namespace Blackboard_Calculator_WP7
             try
             {
                 StreamReader reader = new StreamReader(args.Result);
-                string s = reader.ReadToEnd();
+                string backup = reader.ReadToEnd();
                 reader.Close();
 
-                Controller.Board = Board.Restore(s);
+                Controller.Board = Board.Restore(backup);
                 Controller.DrawBoard();
             }
             catch
