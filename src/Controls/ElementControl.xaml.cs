@@ -140,14 +140,14 @@ namespace Blackboard_Calculator_WP7.Controls
                     }
                 }
 
-                bool onlyChildReferenceXD = (parentElement != null) && parentElement.IsReference;
+                bool isChildOfReference = (parentElement != null) && parentElement.IsReference;
 
                 // Arrange background if selected
-                Name = onlyChildReferenceXD ? parentElement.Id : dataElement.Id;
+                Name = isChildOfReference ? parentElement.Id : dataElement.Id;
 
-                Tag = new FrameworkElementData(!onlyChildReferenceXD, null);
+                Tag = new FrameworkElementData(!isChildOfReference, null);
 
-                if (!onlyChildReferenceXD && (selected || dataElement.IsSelected || dataElement.IsDropTarget))
+                if (!isChildOfReference && (selected || dataElement.IsSelected || dataElement.IsDropTarget))
                 {
                     Root.Background = Application.Current.Resources["HorizontalWholeBrush"] as ImageBrush;
                 }
@@ -173,7 +173,7 @@ namespace Blackboard_Calculator_WP7.Controls
 
                 // Draw recursivly element's content
                 // If element is not contant nor reference, draw its content
-                if (!onlyChildReferenceXD && dataElement.Operation != null)
+                if (!isChildOfReference && dataElement.Operation != null)
                 {
                     bool addTopArgumentsSeparator = (dataElement.IsReference && dataElement.IsSelected) ||
                                                     (!dataElement.IsReference && (dataElement.Operation.Layout == Operations.OperationLayouts.BeforeArguments ||
@@ -248,13 +248,13 @@ namespace Blackboard_Calculator_WP7.Controls
                 {
                     // Draw content
                     string content = dataElement.Unit == Units.ExpressionUnit.Items["Unsupported"] ? Settings.ErrorResult :
-                                     ((!onlyChildReferenceXD && (selected || dataElement.IsSelected)) ? dataElement.Content :
+                                     ((!isChildOfReference && (selected || dataElement.IsSelected)) ? dataElement.Content :
                                         ValueFormatter.Format(dataElement.Content, true));
 
                     // Add separator if it's negative number
                     bool hasParentCountingIt = false;
 
-                    if (onlyChildReferenceXD)
+                    if (isChildOfReference)
                     {
                         Element parentCountingElement = Controller.Board.FindElement(parentElement.ParentElementId);
                         hasParentCountingIt = (parentCountingElement != null) && (parentCountingElement.Elements.First() != parentElement.Id);
