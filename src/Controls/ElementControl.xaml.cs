@@ -107,7 +107,7 @@ namespace Blackboard_Calculator_WP7.Controls
             try
             {
                 // fetching commonly querried informations
-                bool selected = Controller.IsSelectedThroughtReference(dataElement); // because it might be called repeatedly
+                bool selectedThroughReference = Controller.IsSelectedThroughtReference(dataElement); // because it might be called repeatedly
                 bool topElement = parentElement == null;
 
                 // Position top element and draw its result
@@ -147,7 +147,7 @@ namespace Blackboard_Calculator_WP7.Controls
 
                 Tag = new FrameworkElementData(!isChildOfReference, null);
 
-                if (!isChildOfReference && (selected || dataElement.IsSelected || dataElement.IsDropTarget))
+                if (!isChildOfReference && (selectedThroughReference || dataElement.IsSelected || dataElement.IsDropTarget))
                 {
                     Root.Background = Application.Current.Resources["HorizontalWholeBrush"] as ImageBrush;
                 }
@@ -248,7 +248,7 @@ namespace Blackboard_Calculator_WP7.Controls
                 {
                     // Draw content
                     string content = dataElement.Unit == Units.ExpressionUnit.Items["Unsupported"] ? Settings.ErrorResult :
-                                     ((!isChildOfReference && (selected || dataElement.IsSelected)) ? dataElement.Content :
+                                     ((!isChildOfReference && (selectedThroughReference || dataElement.IsSelected)) ? dataElement.Content :
                                         ValueFormatter.Format(dataElement.Content, true));
 
                     // Add separator if it's negative number
