@@ -296,10 +296,10 @@ public partial class GridControl : UserControl
 	{
 		try
 		{
-			var dd = (sender as UIElement).TransformToVisual(Controller.BoardPage.Board);
-			var sp = dd.Transform(new Point(0, 0));
+			var transform = (sender as UIElement).TransformToVisual(Controller.BoardPage.Board);
+			var canvasCoordinates = transform.Transform(new Point(0, 0));
 
-			Controller.ElementOffsetChanged((sender as FrameworkElement).Name, sp);
+			Controller.ElementOffsetChanged((sender as FrameworkElement).Name, canvasCoordinates);
 		}
 		catch{}
 
