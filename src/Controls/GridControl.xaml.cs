@@ -166,14 +166,14 @@ public partial class GridControl : UserControl
 			{
 				case CellTypes.Content:
 
-					Run run = new Run();
-					Run run2 = new Run();
+					Run resultRun = new Run();
+					Run unitRun = new Run();
 
-					run.Text = stringResult;
-					run2.Text = (dataElement.Unit) == null ? string.Empty : " " + dataElement.Unit.Name;
+					resultRun.Text = stringResult;
+					unitRun.Text = (dataElement.Unit) == null ? string.Empty : " " + dataElement.Unit.Name;
 					
-					cellText.Inlines.Add(run);
-					cellText.Inlines.Add(run2);
+					cellText.Inlines.Add(resultRun);
+					cellText.Inlines.Add(unitRun);
 
 					break;
 
