@@ -96,21 +96,21 @@ namespace Blackboard_Calculator_WP7.Controls
 		/// </summary>
 		public void BoundHanlders()
 		{
-			GestureListener gl = GestureService.GetGestureListener(this);
-			gl.Tap -= GestureListener_Disable;
-			gl.Tap += GestureListener_Disable;
+			GestureListener gestureListener = GestureService.GetGestureListener(this);
+			gestureListener.Tap -= GestureListener_Disable;
+			gestureListener.Tap += GestureListener_Disable;
 
-			gl.DoubleTap -= GestureListener_Disable;
-			gl.DoubleTap += GestureListener_Disable;
+			gestureListener.DoubleTap -= GestureListener_Disable;
+			gestureListener.DoubleTap += GestureListener_Disable;
 
-			gl.DragStarted -= GestureListener_Disable;
-			gl.DragStarted += GestureListener_Disable;
+			gestureListener.DragStarted -= GestureListener_Disable;
+			gestureListener.DragStarted += GestureListener_Disable;
 
-			gl.DragDelta -= GestureListener_Disable;
-			gl.DragDelta += GestureListener_Disable;
+			gestureListener.DragDelta -= GestureListener_Disable;
+			gestureListener.DragDelta += GestureListener_Disable;
 
-			gl.DragCompleted -= GestureListener_Disable;
-			gl.DragCompleted += GestureListener_Disable;
+			gestureListener.DragCompleted -= GestureListener_Disable;
+			gestureListener.DragCompleted += GestureListener_Disable;
 
 		}
 
