@@ -107,9 +107,9 @@ namespace Blackboard_Calculator_WP7.Controls
 				}
 				
 				var subScroller = VisualTreeHelper.GetChild(ScrollerItemsListBox, 0) as FrameworkElement;
-				var buttonControl = subScroller.FindName("ScrollViewer") as ScrollViewer;
+				var scrollViewer = subScroller.FindName("ScrollViewer") as ScrollViewer;
 				
-				buttonControl.ScrollToHorizontalOffset(0.0);
+				scrollViewer.ScrollToHorizontalOffset(0.0);
 			}
 		}
 
