@@ -92,9 +92,9 @@ namespace Blackboard_Calculator_WP7.Controls
 
         private static void OnModePropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            KeyboardControl keyboardControlObj = d as KeyboardControl;
+            KeyboardControl keyboardControl = d as KeyboardControl;
 
-            keyboardControlObj.DataContext = keyboardControlObj;
+            keyboardControl.DataContext = keyboardControl;
         }
 
         #endregion
