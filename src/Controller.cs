@@ -1566,7 +1566,7 @@ namespace Blackboard_Calculator_WP7
         {
             if (element != null)
             {
-                if (element.IsSelected || Controller.IsSelectedThroughtReference(element))
+                if (element.IsSelected || Controller.IsSelectedThroughReference(element))
                 {
                     return true;
                 }
@@ -1583,7 +1583,7 @@ namespace Blackboard_Calculator_WP7
             return false;
         }
 
-        public static bool IsSelectedThroughtReference(Element element)
+        public static bool IsSelectedThroughReference(Element element)
         {
             if (element != null)
             {

@@ -107,7 +107,7 @@ namespace Blackboard_Calculator_WP7.Controls
             try
             {
                 // fetching commonly querried informations
-                bool selectedThroughReference = Controller.IsSelectedThroughtReference(dataElement); // because it might be called repeatedly
+                bool selectedThroughReference = Controller.IsSelectedThroughReference(dataElement); // because it might be called repeatedly
                 bool topElement = parentElement == null;
 
                 // Position top element and draw its result

@@ -64,9 +64,9 @@ public partial class GridControl : UserControl
 
 	protected void AddCell(Element dataElement, CellTypes cellType, int gridRowIndex, int gridColumnIndex, int numberOfRows, int numberOfColumns, Element rowElement, Element columnElement, Grid LayoutRoot)
 	{
-		bool isSelected = Controller.IsSelectedThroughtReference(dataElement);
-		bool isRowSelected = Controller.IsSelectedThroughtReference(rowElement);
-		bool isColumnSelected = Controller.IsSelectedThroughtReference(columnElement);
+		bool isSelected = Controller.IsSelectedThroughReference(dataElement);
+		bool isRowSelected = Controller.IsSelectedThroughReference(rowElement);
+		bool isColumnSelected = Controller.IsSelectedThroughReference(columnElement);
 
 		var container = Controller.Board.FindElement(dataElement.ParentElementId);
         var childSelected = Controller.ElementHasSelectedChild(dataElement);
