@@ -115,10 +115,10 @@ namespace Blackboard_Calculator_WP7
         {
             Controller.DrawBoard();
 
-            KeyBoard.BoundHanlders();
-            History.BoundHanlders();
-            Scroller.BoundHanlders();
-            VideoList.BoundHanlders();
+            KeyBoard.BoundHandlers();
+            History.BoundHandlers();
+            Scroller.BoundHandlers();
+            VideoList.BoundHandlers();
 
             var gestureListener = GestureService.GetGestureListener(Container);
             gestureListener.Tap -= GestureListener_Tap; gestureListener.Tap += GestureListener_Tap;

@@ -94,7 +94,7 @@ namespace Blackboard_Calculator_WP7.Controls
 		/// <summary>
 		/// перехват нажатия на пустую область
 		/// </summary>
-		public void BoundHanlders()
+		public void BoundHandlers()
 		{
 			GestureListener gestureListener = GestureService.GetGestureListener(this);
 			gestureListener.Tap -= GestureListener_Disable;

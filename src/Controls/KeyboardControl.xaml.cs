@@ -214,7 +214,7 @@ namespace Blackboard_Calculator_WP7.Controls
             args.Handled = true;
         }
 
-        public void BoundHanlders()
+        public void BoundHandlers()
         {
             GestureListener gestureListener = GestureService.GetGestureListener(this);
             gestureListener.Tap -= GestureListener_Disable;

@@ -118,7 +118,7 @@ namespace Blackboard_Calculator_WP7.Controls
 			args.Handled = true;
 		}
 
-		public void BoundHanlders()
+		public void BoundHandlers()
 		{
 			var listener = GestureService.GetGestureListener(this);
 			listener.Tap -= GestureListener_Disable;

@@ -55,7 +55,7 @@ namespace Blackboard_Calculator_WP7.Controls
 
 		#region Public Methods
 
-		public void BoundHanlders()
+		public void BoundHandlers()
 		{
 			GestureListener gestureListener = GestureService.GetGestureListener(this);
 
