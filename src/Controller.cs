@@ -178,7 +178,7 @@ namespace Blackboard_Calculator_WP7
             Controller.OnBoardChanged();
         }
 
-        public static void KeyboardBackButtonHolded()
+        public static void KeyboardBackButtonHeld()
         {
             Controller.Board.DeleteElements(Controller.Board.SelectedElements.Select(item => item.Id).ToList());
 

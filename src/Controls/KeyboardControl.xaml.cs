@@ -151,7 +151,7 @@ namespace Blackboard_Calculator_WP7.Controls
 
         private void keyboardButtonBack_Hold(object sender, RoutedEventArgs args)
         {
-            Controller.KeyboardBackButtonHolded();
+            Controller.KeyboardBackButtonHeld();
             
             BackButtonHoldFired = true;
         }
