@@ -178,7 +178,7 @@ namespace Blackboard_Calculator_WP7
             Controller.OnBoardChanged();
         }
 
-        public static void KeyboardBackButtonHolded()
+        public static void KeyboardBackButtonHeld()
         {
             Controller.Board.DeleteElements(Controller.Board.SelectedElements.Select(item => item.Id).ToList());
 
@@ -317,27 +317,27 @@ namespace Blackboard_Calculator_WP7
                         if (data != null && data is CellData)
                         {
                             CellData cellData = data as CellData;
-                            Element element2 = null;
+                            Element dropTargetElement = null;
                             Element gridElement = Controller.Board.FindElement(cellData.GridId);
                             if (cellData.RowIndex == -1)
                             {
-                                element2 = Controller.Board.ReadColumn(gridElement, cellData.ColumnIndex);
+                                dropTargetElement = Controller.Board.ReadColumn(gridElement, cellData.ColumnIndex);
                             }
                             else if (cellData.ColumnIndex == -1)
                             {
-                                element2 = Controller.Board.ReadRow(gridElement, cellData.RowIndex);
+                                dropTargetElement = Controller.Board.ReadRow(gridElement, cellData.RowIndex);
                             }
                             else
                             {
-                                element2 = Controller.Board.ReadCell(gridElement, cellData.RowIndex, cellData.ColumnIndex);
+                                dropTargetElement = Controller.Board.ReadCell(gridElement, cellData.RowIndex, cellData.ColumnIndex);
                             }
 
-                            if (element2 == null)
+                            if (dropTargetElement == null)
                             {
                                 break;
                             }
 
-                            Controller.Board.SetDropTarget(element2.Id, Controller.DraggedElementId);
+                            Controller.Board.SetDropTarget(dropTargetElement.Id, Controller.DraggedElementId);
                             break;
                         }
 
@@ -537,7 +537,7 @@ namespace Blackboard_Calculator_WP7
             }
 
             writer.WriteStartElement("x", "v", "x");
-            writer.WriteString(Convert.ToString(value));
+            writer.WriteString(value);
             writer.WriteEndElement();
             writer.WriteEndElement();
         }
@@ -999,9 +999,9 @@ namespace Blackboard_Calculator_WP7
                     }
                 }
 
-                foreach (string keys in Settings.History.Container.Keys)
+                foreach (string boardId in Settings.History.Container.Keys)
                 {
-                    Board board = Board.Deserialize(Settings.History.Container[keys]);
+                    Board board = Board.Deserialize(Settings.History.Container[boardId]);
                     IEnumerable<Element> elements = board.Elements.Values.Where(item => item.ParentElementId == null && (section == HistorySections.All || item.IsFavourite == true));
                     foreach (var element in elements)
                     {
@@ -1012,7 +1012,7 @@ namespace Blackboard_Calculator_WP7
                             item.TimeStamp = element.Timestamp;
                             item.Date = element.Timestamp.ToString("dd MMM");
                             item.IsFavourite = element.IsFavourite;
-                            item.BoardId = keys;
+                            item.BoardId = boardId;
                             item.IsEnabled = (selElement.ParentElementId == null || !element.IsGrid);
                             item.ElementId = element.Id;
 
@@ -1566,7 +1566,7 @@ namespace Blackboard_Calculator_WP7
         {
             if (element != null)
             {
-                if (element.IsSelected || Controller.IsSelectedThroughtReference(element))
+                if (element.IsSelected || Controller.IsSelectedThroughReference(element))
                 {
                     return true;
                 }
@@ -1583,7 +1583,7 @@ namespace Blackboard_Calculator_WP7
             return false;
         }
 
-        public static bool IsSelectedThroughtReference(Element element)
+        public static bool IsSelectedThroughReference(Element element)
         {
             if (element != null)
             {

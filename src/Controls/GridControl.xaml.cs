@@ -64,9 +64,9 @@ public partial class GridControl : UserControl
 
 	protected void AddCell(Element dataElement, CellTypes cellType, int gridRowIndex, int gridColumnIndex, int numberOfRows, int numberOfColumns, Element rowElement, Element columnElement, Grid LayoutRoot)
 	{
-		bool isSelected = Controller.IsSelectedThroughtReference(dataElement);
-		bool isRowSelected = Controller.IsSelectedThroughtReference(rowElement);
-		bool isColumnSelected = Controller.IsSelectedThroughtReference(columnElement);
+		bool isSelected = Controller.IsSelectedThroughReference(dataElement);
+		bool isRowSelected = Controller.IsSelectedThroughReference(rowElement);
+		bool isColumnSelected = Controller.IsSelectedThroughReference(columnElement);
 
 		var container = Controller.Board.FindElement(dataElement.ParentElementId);
         var childSelected = Controller.ElementHasSelectedChild(dataElement);
@@ -160,20 +160,20 @@ public partial class GridControl : UserControl
 		{
 			TextBlock cellText = new TextBlock();
 
-			string stringResult = Convert.ToString(dataElement.Unit == Units.ExpressionUnit.Items["Unsupported"] ? Settings.ErrorResult : ValueFormatter.Format(dataElement.Content, true));
+			string stringResult = dataElement.Unit == Units.ExpressionUnit.Items["Unsupported"] ? Settings.ErrorResult : ValueFormatter.Format(dataElement.Content, true);
 
 			switch (cellType)
 			{
 				case CellTypes.Content:
 
-					Run run = new Run();
-					Run run2 = new Run();
+					Run resultRun = new Run();
+					Run unitRun = new Run();
 
-					run.Text = stringResult;
-					run2.Text = (dataElement.Unit) == null ? string.Empty : " " + dataElement.Unit.Name;
+					resultRun.Text = stringResult;
+					unitRun.Text = (dataElement.Unit) == null ? string.Empty : " " + dataElement.Unit.Name;
 					
-					cellText.Inlines.Add(run);
-					cellText.Inlines.Add(run2);
+					cellText.Inlines.Add(resultRun);
+					cellText.Inlines.Add(unitRun);
 
 					break;
 
@@ -296,10 +296,10 @@ public partial class GridControl : UserControl
 	{
 		try
 		{
-			var dd = (sender as UIElement).TransformToVisual(Controller.BoardPage.Board);
-			var sp = dd.Transform(new Point(0, 0));
+			var transform = (sender as UIElement).TransformToVisual(Controller.BoardPage.Board);
+			var canvasCoordinates = transform.Transform(new Point(0, 0));
 
-			Controller.ElementOffsetChanged((sender as FrameworkElement).Name, sp);
+			Controller.ElementOffsetChanged((sender as FrameworkElement).Name, canvasCoordinates);
 		}
 		catch{}
 

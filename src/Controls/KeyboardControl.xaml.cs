@@ -92,9 +92,9 @@ namespace Blackboard_Calculator_WP7.Controls
 
         private static void OnModePropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            KeyboardControl keyboardControlObj = d as KeyboardControl;
+            KeyboardControl keyboardControl = d as KeyboardControl;
 
-            keyboardControlObj.DataContext = keyboardControlObj;
+            keyboardControl.DataContext = keyboardControl;
         }
 
         #endregion
@@ -151,7 +151,7 @@ namespace Blackboard_Calculator_WP7.Controls
 
         private void keyboardButtonBack_Hold(object sender, RoutedEventArgs args)
         {
-            Controller.KeyboardBackButtonHolded();
+            Controller.KeyboardBackButtonHeld();
             
             BackButtonHoldFired = true;
         }
@@ -214,7 +214,7 @@ namespace Blackboard_Calculator_WP7.Controls
             args.Handled = true;
         }
 
-        public void BoundHanlders()
+        public void BoundHandlers()
         {
             GestureListener gestureListener = GestureService.GetGestureListener(this);
             gestureListener.Tap -= GestureListener_Disable;
