@@ -15,7 +15,7 @@ using static Blackboard_Calculator.Tests.Phone;
 
 namespace Blackboard_Calculator.Tests
 {
-    // Jobs 14-23: history, export, watch demo, back key, settings, backup, trial gate, lifetime, error reports, old history.
+    // History, export, watch demo, back key, settings, backup, trial gate, lifetime, error reports, old history.
     public class HistoryAppTests
     {
         public HistoryAppTests() { Reset(); }

@@ -10,7 +10,7 @@ using static Blackboard_Calculator.Tests.Phone;
 
 namespace Blackboard_Calculator.Tests
 {
-    // Jobs 8-13: units, naming, references, drag and drop, clear, grids.
+    // Units, naming, references, drag and drop, clear, grids.
     public class UnitsReferencesGridTests
     {
         public UnitsReferencesGridTests() { Reset(); }
