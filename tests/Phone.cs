@@ -1,7 +1,6 @@
 // Test helper: the phone (stubs/Phone) started once for the whole run, as the app and Controller are one per process;
 // each test begins from an empty board on MainPage with a trial licence, and plays the user's commands.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -65,7 +64,7 @@ namespace Blackboard_Calculator.Tests
 
         // The scroller's items, and choosing the one showing this name or icon (the list's order follows the last usage)
         public static List<ListBoxScrollerItem> ScrollerItems() =>
-            ((IEnumerable)System.Windows.Host.Walk(Controller.BoardPage).OfType<System.Windows.Controls.ListBox>().First(l => l.Name == "ScrollerItemsListBox").ItemsSource).Cast<ListBoxScrollerItem>().ToList();
+            System.Windows.Host.Walk(Controller.BoardPage).OfType<System.Windows.Controls.ListBox>().First(l => l.Name == "ScrollerItemsListBox").ItemsSource.Cast<ListBoxScrollerItem>().ToList();
 
         public static string Choose(string name)
         {
