@@ -25,7 +25,7 @@ namespace Blackboard_Calculator.Tests
             if (!started)
             {
                 Environment.SetEnvironmentVariable("PHONE_DATA", Data);
-                Play_(global::Phone.Program.Start);
+                CaptureOutput(global::Phone.Program.Start);
                 started = true;
             }
             LicenseInformation.SetIsTrialForTests(true);
@@ -34,19 +34,19 @@ namespace Blackboard_Calculator.Tests
                 Play("back");
             Settings.Reset();
             Controller.ClearBoard();
-            Play_(Controller.DrawBoard);
+            CaptureOutput(Controller.DrawBoard);
         }
 
         // Plays the commands and answers what the phone printed; a command the phone could not play fails the test.
         public static string Play(params string[] lines)
         {
-            string output = Play_(() => { foreach (var line in lines) global::Phone.Program.Play(line); });
+            string output = CaptureOutput(() => { foreach (var line in lines) global::Phone.Program.Play(line); });
             var error = output.Split('\n').FirstOrDefault(l => l.StartsWith("[Phone] ") && !l.Contains("back cancelled"));
             if (error != null) throw new InvalidOperationException(error + "\n" + output);
             return output;
         }
 
-        static string Play_(Action action)
+        static string CaptureOutput(Action action)
         {
             var writer = new StringWriter();
             var console = Console.Out;
