@@ -96,18 +96,18 @@ namespace Phone
 
         static bool Run(string line)
         {
-            var a = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-            string Arg(int i) => a.Length > i ? a[i] : throw new CommandException("usage: see README (" + a[0] + ")");
-            double Num(int i) => double.TryParse(Arg(i), NumberStyles.Float, CultureInfo.InvariantCulture, out var n) ? n : throw new CommandException("not a number: " + a[i]);
-            switch (a[0])
+            var words = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            string Arg(int i) => words.Length > i ? words[i] : throw new CommandException("usage: see README (" + words[0] + ")");
+            double Num(int i) => double.TryParse(Arg(i), NumberStyles.Float, CultureInfo.InvariantCulture, out var n) ? n : throw new CommandException("not a number: " + words[i]);
+            switch (words[0])
             {
-                case "tap" when a.Length == 4 && a[1] == "board":
+                case "tap" when words.Length == 4 && words[1] == "board":
                     var board = Find<UIElement>("Board");
                     var at = board.TransformToVisual(null).Transform(new Point(Num(2), Num(3)));
                     var hit = VisualTreeHelper.FindElementsInHostCoordinates(at, board).FirstOrDefault() ?? board;
                     GestureService.Raise(hit, "Tap", new GestureEventArgs(at));
                     break;
-                case "tap": Gesture(Arg(1), "Tap", a.Length > 2 ? (int)Num(2) : 0); break;
+                case "tap": Gesture(Arg(1), "Tap", words.Length > 2 ? (int)Num(2) : 0); break;
                 case "doubletap": Gesture(Arg(1), "DoubleTap"); break;
                 case "hold":
                     Gesture(Arg(1), "Hold");
@@ -128,13 +128,13 @@ namespace Phone
                     if (pressed is ToggleSwitch ts) ts.PerformClick(); else ((ButtonBase)pressed).PerformClick();
                     break;
                 case "type": Focused().Type(line.Substring(line.IndexOf(' ') + 1)); break;
-                case "key": Focused().PressKey(Enum.TryParse(Arg(1), true, out Key key) ? key : throw new CommandException("no key " + a[1])); break;
+                case "key": Focused().PressKey(Enum.TryParse(Arg(1), true, out Key key) ? key : throw new CommandException("no key " + words[1])); break;
                 case "select": Find<ListBox>(Arg(1)).SelectedIndex = (int)Num(2); break;
                 case "check":
                 case "uncheck":
                     var boxes = Shown().OfType<CheckBox>().ToList();
                     var box = int.TryParse(Arg(1), out var index) && index < boxes.Count ? boxes[index] : Find<CheckBox>(Arg(1));
-                    box.IsChecked = a[0] == "check";
+                    box.IsChecked = words[0] == "check";
                     break;
                 case "slide": Find<RangeBase>(Arg(1)).Value = Num(2); break;
                 case "back":
@@ -153,7 +153,7 @@ namespace Phone
                     Host.LayoutAll();
                     Console.Write(Host.Describe(Page));
                     break;
-                default: throw new CommandException("unknown command '" + a[0] + "'");
+                default: throw new CommandException("unknown command '" + words[0] + "'");
             }
             return false;
         }
