@@ -277,13 +277,13 @@ namespace System.Windows.Xaml
                     }
                     else
                     {
-                        object value = kids.Count > 0 ? Create(kids[0]) : (object)Collapse(c.Value);
+                        object value = kids.Count > 0 ? Create(kids[0]) : Collapse(c.Value);
                         SetProperty(o, pi, value, e, prop);
                     }
                 }
                 else
                 {
-                    object value = kids.Count > 0 ? Create(kids[0]) : (object)Collapse(c.Value);
+                    object value = kids.Count > 0 ? Create(kids[0]) : Collapse(c.Value);
                     SetAttached(owner, prop, o, value, e);
                 }
             }
