@@ -12,7 +12,7 @@ namespace System.Windows
     {
         internal UIElement VParent;
         internal bool IsLoadedTree;
-        internal double lx, ly, rw, rh;
+        internal double layoutX, layoutY, renderWidth, renderHeight;
         internal Size reported;
         internal static readonly UIElement[] NoKids = new UIElement[0];
 
@@ -24,7 +24,7 @@ namespace System.Windows
         public double Opacity { get => (double)GetValue(OpacityProperty); set => SetValue(OpacityProperty, value); }
         public Transform RenderTransform { get => (Transform)GetValue(RenderTransformProperty); set => SetValue(RenderTransformProperty, value); }
 
-        public Size RenderSize { get { Host.EnsureLayout(this); return new Size(rw, rh); } }
+        public Size RenderSize { get { Host.EnsureLayout(this); return new Size(renderWidth, renderHeight); } }
 
         public event MouseButtonEventHandler MouseLeftButtonDown;
         public event MouseButtonEventHandler MouseLeftButtonUp;
@@ -104,8 +104,8 @@ namespace System.Windows
         public VerticalAlignment VerticalAlignment { get => (VerticalAlignment)GetValue(VerticalAlignmentProperty); set => SetValue(VerticalAlignmentProperty, value); }
         public Style Style { get => (Style)GetValue(StyleProperty); set => SetValue(StyleProperty, value); }
         public ResourceDictionary Resources { get; set; } = new ResourceDictionary();
-        public double ActualWidth { get { Host.EnsureLayout(this); return rw; } }
-        public double ActualHeight { get { Host.EnsureLayout(this); return rh; } }
+        public double ActualWidth { get { Host.EnsureLayout(this); return renderWidth; } }
+        public double ActualHeight { get { Host.EnsureLayout(this); return renderHeight; } }
 
         public event RoutedEventHandler Loaded;
         public event SizeChangedEventHandler SizeChanged;

@@ -147,8 +147,8 @@ namespace System.Windows
 
         static void Arrange(UIElement e, double sx, double sy, double sw, double sh)
         {
-            e.lx = sx; e.ly = sy;
-            if (e.Visibility == Visibility.Collapsed) { e.rw = e.rh = 0; return; }
+            e.layoutX = sx; e.layoutY = sy;
+            if (e.Visibility == Visibility.Collapsed) { e.renderWidth = e.renderHeight = 0; return; }
             var fe = e as FrameworkElement;
             var m = fe?.Margin ?? new Thickness();
             var d = Measure(e);
@@ -169,7 +169,7 @@ namespace System.Windows
                 double free = sh - m.Top - m.Bottom - h;
                 if (va == VerticalAlignment.Bottom) y += free; else if (va == VerticalAlignment.Center || va == VerticalAlignment.Stretch) y += Math.Max(0, free) / 2;
             }
-            e.lx = sx + x; e.ly = sy + y; e.rw = w; e.rh = h;
+            e.layoutX = sx + x; e.layoutY = sy + y; e.renderWidth = w; e.renderHeight = h;
             ArrangeChildren(e, w, h);
         }
 
@@ -228,7 +228,7 @@ namespace System.Windows
         {
             bool screen = Application.Current != null && Application.Current.RootVisual == root;
             Arrange(root, 0, 0, screen ? ScreenWidth : double.PositiveInfinity, screen ? ScreenHeight : double.PositiveInfinity);
-            root.lx = root.ly = 0;
+            root.layoutX = root.layoutY = 0;
             laidOut = Version; laidRoot = root;
         }
 
@@ -246,11 +246,11 @@ namespace System.Windows
             var changed = new List<KeyValuePair<FrameworkElement, Size>>();
             foreach (var e in Walk(root))
             {
-                var s = new Size(e.rw, e.rh);
+                var s = new Size(e.renderWidth, e.renderHeight);
                 if (e is FrameworkElement fe && (s.Width != e.reported.Width || s.Height != e.reported.Height))
                 { changed.Add(new KeyValuePair<FrameworkElement, Size>(fe, e.reported)); e.reported = s; }
             }
-            foreach (var c in changed) c.Key.RaiseSizeChanged(c.Value, new Size(c.Key.rw, c.Key.rh));
+            foreach (var c in changed) c.Key.RaiseSizeChanged(c.Value, new Size(c.Key.renderWidth, c.Key.renderHeight));
         }
 
         static Point Shift(UIElement e)
@@ -264,7 +264,7 @@ namespace System.Windows
         {
             EnsureLayout(e);
             double x = 0, y = 0; root = e;
-            for (var p = e; p != null; p = p.VParent) { var s = Shift(p); x += p.lx + s.X; y += p.ly + s.Y; root = p; }
+            for (var p = e; p != null; p = p.VParent) { var s = Shift(p); x += p.layoutX + s.X; y += p.layoutY + s.Y; root = p; }
             return new Point(x, y);
         }
 
@@ -278,7 +278,7 @@ namespace System.Windows
         public static Point CenterOf(UIElement e)
         {
             var o = Origin(e, out _);
-            return new Point(o.X + e.rw / 2, o.Y + e.rh / 2);
+            return new Point(o.X + e.renderWidth / 2, o.Y + e.renderHeight / 2);
         }
 
         #endregion
@@ -303,8 +303,8 @@ namespace System.Windows
         {
             if (Hidden(e)) return false;
             var s = Shift(e);
-            double ax = px + e.lx + s.X, ay = py + e.ly + s.Y;
-            bool inside = p.X >= ax && p.X <= ax + e.rw && p.Y >= ay && p.Y <= ay + e.rh;
+            double ax = px + e.layoutX + s.X, ay = py + e.layoutY + s.Y;
+            bool inside = p.X >= ax && p.X <= ax + e.renderWidth && p.Y >= ay && p.Y <= ay + e.renderHeight;
             if (e is ScrollViewer && !inside) return false;
             bool any = false;
             foreach (var c in e.VisualChildren.Reverse().ToList()) if (Collect(c, p, ax, ay, list)) any = true;
@@ -314,7 +314,7 @@ namespace System.Windows
                 {
                     case TextBlock t:
                         var ts = Text(t.Text);
-                        self = ts.Width > 0 && p.X <= ax + Math.Min(e.rw, ts.Width + t.Padding.Left + t.Padding.Right) && p.Y <= ay + Math.Min(e.rh, 30 + t.Padding.Top + t.Padding.Bottom);
+                        self = ts.Width > 0 && p.X <= ax + Math.Min(e.renderWidth, ts.Width + t.Padding.Left + t.Padding.Right) && p.Y <= ay + Math.Min(e.renderHeight, 30 + t.Padding.Top + t.Padding.Bottom);
                         break;
                     case Panel pn: self = pn.Background != null; break;
                     case Border b: self = b.Background != null || b.BorderBrush != null; break;
