@@ -87,8 +87,8 @@ namespace System.Windows
         {
             if (!values.ContainsKey(dp)) return;
             var old = GetValue(dp); values.Remove(dp); Host.Version++;
-            var nw = GetValue(dp);
-            if (!Equals(old, nw)) dp.Metadata?.Callback?.Invoke(this, new DependencyPropertyChangedEventArgs(dp, old, nw));
+            var newValue = GetValue(dp);
+            if (!Equals(old, newValue)) dp.Metadata?.Callback?.Invoke(this, new DependencyPropertyChangedEventArgs(dp, old, newValue));
         }
 
         internal virtual DependencyObject InheritanceParent => null;

@@ -111,7 +111,7 @@ namespace System.Windows
         public event SizeChangedEventHandler SizeChanged;
 
         internal void RaiseLoaded() => Loaded?.Invoke(this, new RoutedEventArgs { OriginalSource = this });
-        internal void RaiseSizeChanged(Size old, Size nw) => SizeChanged?.Invoke(this, new SizeChangedEventArgs(old, nw) { OriginalSource = this });
+        internal void RaiseSizeChanged(Size old, Size newSize) => SizeChanged?.Invoke(this, new SizeChangedEventArgs(old, newSize) { OriginalSource = this });
 
         internal void RegisterName(string name, object o)
         {
